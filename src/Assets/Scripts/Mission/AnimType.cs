@@ -1,0 +1,11 @@
+namespace Takeout2
+{
+    public enum AnimType
+    {
+        Move,
+        PunchRotate,
+        Rotate,
+        Jump,
+        Fade,
+    }
+}

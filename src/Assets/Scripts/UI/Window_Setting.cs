@@ -1,0 +1,9 @@
+namespace Takeout2
+{
+    /// <summary>
+    /// 设置界面
+    /// </summary>
+    public class Window_Setting : WindowBase
+    {
+    }
+}
