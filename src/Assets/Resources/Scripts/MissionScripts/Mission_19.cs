@@ -200,7 +200,7 @@ namespace Takeout2
                         ManThirsty.SetActive(true);
                     });
                 });
-                GameDataManager.AddCollect("M9Collect1", 9);
+                GameDataManager.AddCollect("M12Collect2", 12);
                 CoroutineManager.Instance.DelayStart(6f, () =>
                 {
                     Window_Result.Fail(14);
