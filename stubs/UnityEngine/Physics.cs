@@ -26,8 +26,12 @@ namespace UnityEngine
         public void Play() => isPlaying = clip != null;
         public void Stop() => isPlaying = false;
         public void Pause() => isPlaying = false;
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+        public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
+        // No sound here: an audible one-shot is logged instead.
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+            if (clip != null && !mute && isActiveAndEnabled) Debug.Log("Sound " + clip.name);
+        }
     }
 
     public class GUIStyleState

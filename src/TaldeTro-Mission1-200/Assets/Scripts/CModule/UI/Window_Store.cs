@@ -81,7 +81,7 @@ namespace Takeout2
                         TimeSpan span = new TimeSpan(0, 0, 0, a);
                         if (m_WaitText != null)
                         {
-                            m_WaitText.text = string.Format("{0:hh:mm:ss}", span);
+                            m_WaitText.text = string.Format("{0:hh\\:mm\\:ss}", span);
 
                         }
                     }
