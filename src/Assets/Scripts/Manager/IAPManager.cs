@@ -26,13 +26,7 @@ namespace Takeout2
         /// </summary>
         public void BuyAllTips(Action<bool> onDone)
         {
-            Store.Purchase(AppConst.AllTipsProductId, (isSucc) =>
-            {
-                if (onDone != null)
-                {
-                    onDone(isSucc);
-                }
-            });
+            Store.Purchase(AppConst.AllTipsProductId, onDone);
         }
 
         /// <summary>
