@@ -29,18 +29,8 @@ namespace Takeout2
         #region Unity Methods
         void Awake()
         {
-            Transform skip = transform.Find("SkipPanel");
-            if (skip == null)
-            {
-                skip = new GameObject("SkipPanel").transform;
-                skip.SetParent(transform, false);
-            }
-            m_SkipPanel = skip.gameObject;
+            m_SkipPanel = transform.Find("SkipPanel").gameObject;
             m_SkipText = m_SkipPanel.GetComponent<Text>();
-            if (m_SkipText == null)
-            {
-                m_SkipText = m_SkipPanel.AddComponent<Text>();
-            }
             m_SkipPanel.SetActive(false);
         }
         #endregion
