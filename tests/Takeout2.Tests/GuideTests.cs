@@ -20,6 +20,11 @@ namespace Takeout2.Tests
             Assert.False(guide.gameObject.activeSelf);
             Assert.True(GameDataManager.GetSetttingData("HasGuide", false));
             Assert.Contains("Guide: Guide04 click", Output);
+
+            Boot();
+            Play<Mission1>(MissionName.Mission1);
+            Assert.False(UIRoot.Instance.m_Guide.gameObject.activeSelf);
+            Assert.Equal(2, Output.Split("Guide: Guide01 " + LanguageManager.Instance.GetText("180")).Length);
         }
     }
 }

@@ -23,6 +23,7 @@ namespace Takeout2
         /// </summary>
         public void InitClick(Vector2 pos, float radius, string guideId, Action onClick, int type, string text)
         {
+            if (GameDataManager.GetSetttingData("HasGuide", false)) return;
             m_GuideId = guideId;
             m_OnClick = onClick;
             m_Circle.anchoredPosition = pos;
