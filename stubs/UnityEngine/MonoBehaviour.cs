@@ -237,6 +237,9 @@ namespace UnityEngine
 
         public static GameObject[] Roots => s_Roots.FindAll(g => !g.m_Destroyed).ToArray();
 
+        // The labels that OnGUI drew in the last frame.
+        public static string[] GUILabels => GUI.s_Labels.ToArray();
+
         public static void Run(float seconds)
         {
             int frames = (int)Math.Round(seconds * 60.0);
@@ -277,6 +280,10 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in s_Behaviours.ToArray())
                 if (mb.m_Started && mb.m_OnEnabled && !mb.m_Destroyed) Messages.Call(mb, "LateUpdate");
 
+            GUI.s_Labels.Clear();
+            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
+                if (mb.m_Started && mb.m_OnEnabled && !mb.m_Destroyed) Messages.Call(mb, "OnGUI");
+
             foreach (var d in s_Destroys.ToArray())
             {
                 if (d.due > s_Time + 1e-6) continue;
@@ -296,6 +303,7 @@ namespace UnityEngine
             s_Coroutines.Clear();
             s_Invokes.Clear();
             s_Destroys.Clear();
+            GUI.s_Labels.Clear();
             s_Time = s_UnscaledTime = 0;
             Time.time = Time.unscaledTime = Time.deltaTime = Time.unscaledDeltaTime = 0;
             Time.timeScale = 1;

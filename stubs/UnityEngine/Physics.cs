@@ -1,4 +1,7 @@
-// Stand-in for Unity's 2D physics, Camera, audio and immediate-mode GUI: plain holders, no simulation, sound or drawing.
+// Stand-in for Unity's 2D physics, Camera, audio and immediate-mode GUI: plain holders, no simulation, sound or drawing
+// (a frame's GUI labels are kept as text).
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public class Rigidbody2D : Component
@@ -47,6 +50,8 @@ namespace UnityEngine
 
     public static class GUI
     {
-        public static void Label(Rect position, string text, GUIStyle style) { }
+        internal static readonly List<string> s_Labels = new List<string>();
+
+        public static void Label(Rect position, string text, GUIStyle style) => s_Labels.Add(text);
     }
 }
