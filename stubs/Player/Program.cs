@@ -64,8 +64,6 @@ public static class Program
     static GameObject FindActive(string name) =>
         Roots().SelectMany(Active).Where(t => t.name == name || PathOf(t).EndsWith("/" + name)).Select(t => t.gameObject).LastOrDefault();
 
-    const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
     static void Deliver(string[] words)
     {
         if (words.Length < 2) { Console.WriteLine("cannot deliver: " + words[0] + " (no method)"); return; }
@@ -74,7 +72,7 @@ public static class Program
         GameObject go = FindActive(words[0]);
         if (go == null)
         {
-            Type game = typeof(GameManager).Assembly.GetType("Takeout2." + words[0]);
+            Type game = GameType(words[0]);
             if (game == null) { Console.WriteLine("cannot deliver: no active object " + words[0]); return; }
             MethodInfo[] statics = game.GetMethods(BindingFlags.Static | BindingFlags.Public).Where(m => m.Name == words[1]).ToArray();
             if (statics.Length == 0) { Console.WriteLine("cannot deliver: " + words[0] + " has no " + words[1]); return; }
@@ -107,18 +105,19 @@ public static class Program
     }
 
     // Non-public members only on the game's own classes, as Unity's messages reach them.
-    static BindingFlags MembersOf(object target) =>
-        target.GetType().Assembly == typeof(GameObject).Assembly ? BindingFlags.Instance | BindingFlags.Public : Members;
+    static BindingFlags MembersOf(object target) => BindingFlags.Instance | BindingFlags.Public |
+        (target.GetType().Assembly == typeof(GameObject).Assembly ? 0 : BindingFlags.NonPublic);
+
+    static Type GameType(string name) => typeof(GameManager).Assembly.GetType("Takeout2." + name);
 
     // A scene object holding the game's part: added as the scene would hold it.
     static void Add(string[] words)
     {
-        string[] parts = words.Skip(1).SelectMany(w => w.Split(' ', StringSplitOptions.RemoveEmptyEntries)).ToArray();
-        GameObject go = parts.Length == 2 ? FindActive(parts[0]) : null;
-        Type type = parts.Length == 2 ? typeof(GameManager).Assembly.GetType("Takeout2." + parts[1]) : null;
+        GameObject go = FindActive(words[1]);
+        Type type = words.Length > 2 ? GameType(words[2]) : null;
         if (go == null || type == null || !typeof(Component).IsAssignableFrom(type))
         {
-            Console.WriteLine("cannot deliver: add " + string.Join(" ", parts) + " (no active object or game component)");
+            Console.WriteLine("cannot deliver: " + string.Join(" ", words) + " (no active object or game component)");
             return;
         }
         go.AddComponent(type);

@@ -263,8 +263,7 @@ namespace UnityEngine
                 mb.m_Started = true;
                 if (Messages.Call(mb, "Start") is IEnumerator routine) mb.StartCoroutine(routine);
             }
-            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
-                if (mb.m_Started && mb.m_OnEnabled && !mb.m_Destroyed) Messages.Call(mb, "Update");
+            Broadcast("Update");
 
             foreach (Invocation inv in s_Invokes.ToArray())
             {
@@ -277,12 +276,10 @@ namespace UnityEngine
             foreach (Coroutine c in s_Coroutines.ToArray())
                 if (!c.m_Done && c.Ready) Step(c);
 
-            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
-                if (mb.m_Started && mb.m_OnEnabled && !mb.m_Destroyed) Messages.Call(mb, "LateUpdate");
+            Broadcast("LateUpdate");
 
             GUI.s_Labels.Clear();
-            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
-                if (mb.m_Started && mb.m_OnEnabled && !mb.m_Destroyed) Messages.Call(mb, "OnGUI");
+            Broadcast("OnGUI");
 
             foreach (var d in s_Destroys.ToArray())
             {
@@ -293,6 +290,13 @@ namespace UnityEngine
             s_Coroutines.RemoveAll(c => c.m_Done);
             s_Behaviours.RemoveAll(b => b.m_Destroyed);
             FrameEnd?.Invoke();
+        }
+
+        // Sends a message to every started and enabled behaviour: the Update, LateUpdate and OnGUI passes.
+        static void Broadcast(string message)
+        {
+            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
+                if (mb.m_Started && mb.m_OnEnabled && !mb.m_Destroyed) Messages.Call(mb, message);
         }
 
         public static void Reset()
