@@ -25,9 +25,9 @@ namespace UnityEngine.EventSystems
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
 
-    // The game calls Invoke() on it as a completion callback; no callbacks are configured here.
+    // The game calls Invoke() on it as a completion callback; the scene's callbacks are not here, so it reports the call.
     public class EventTrigger : MonoBehaviour
     {
-        public void Invoke() { }
+        public void Invoke() { Debug.Log("Trigger " + name); }
     }
 }

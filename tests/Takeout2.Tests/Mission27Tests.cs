@@ -27,6 +27,46 @@ namespace Takeout2.Tests
         }
 
         [Fact]
+        public void HelmetToTheManInTheDrumThenTheBoxSucceeds()
+        {
+            Mission27 mission = Play<Mission27>(MissionName.Mission27);
+            mission.Helmet.SetActive(false);
+            Give("M4Scissors");
+            Bag.Btn_SelectItem("M4Scissors");
+            mission.Btn_OilDrum();
+            Bag.Btn_SelectItem("M4Scissors");
+            mission.Btn_OilDrum();
+            mission.Btn_OilDrum();
+            Bag.Btn_SelectItem("M10IronSheet");
+            mission.Btn_Man();
+            Bag.Btn_SelectItem("M10OilDrumWithoutPatch");
+            mission.Btn_Man();
+            Give("M10Helmet");
+            Bag.Btn_SelectItem("M10Helmet");
+            mission.Btn_ManOilDrum();
+            Give("M10Box");
+            Bag.Btn_SelectItem("M10Box");
+            mission.Btn_ManCreep();
+            Wait(4);
+            AssertResult("Succ Mission27");
+        }
+
+        [Fact]
+        public void TheManInTheDrumHandsBackTheDrumHeWasGiven()
+        {
+            Mission27 mission = Play<Mission27>(MissionName.Mission27);
+            Give("M4Scissors");
+            Bag.Btn_SelectItem("M4Scissors");
+            mission.Btn_OilDrum();
+            mission.Btn_OilDrum();
+            Bag.Btn_SelectItem("M10OilDrumWithPatch");
+            mission.Btn_Man();
+            mission.Btn_ManOilDrum();
+            Assert.True(Bag.ConatinsItem("M10OilDrumWithPatch"));
+            Assert.False(Bag.ConatinsItem("M10OilDrumWithoutPatch"));
+        }
+
+        [Fact]
         public void BoxToTheUnprotectedManFailsWithItsCollect()
         {
             Mission27 mission = Play<Mission27>(MissionName.Mission27);

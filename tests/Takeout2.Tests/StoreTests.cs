@@ -59,6 +59,25 @@ namespace Takeout2.Tests
         }
 
         [Fact]
+        public void TheHourRunningOutWithTheStoreOpenStartsAFreshWaitAtTheNextCeiling()
+        {
+            Play<Mission25>(MissionName.Mission25);
+            Window_Store store = OpenStoreFromTips();
+            GameDataManager.AdCount = 19;
+            store.Btn_WatchAd();
+            long now = (long)(DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds;
+            PlayerPrefs.SetString("AdCellTime", (now - 3601).ToString());
+            Wait(0.1f);
+            Assert.Equal(0, GameDataManager.AdCount);
+
+            GameDataManager.AdCount = 19;
+            store.Btn_WatchAd();
+            Assert.Equal(20, GameDataManager.AdCount);
+            Wait(0.1f);
+            Assert.Matches("^(00:59:[0-5][0-9]|01:00:00)$", store.m_WaitText.text);
+        }
+
+        [Fact]
         public void LikeAndEvaluateOpenTheStorePage()
         {
             GameDataManager.Mission = 4;

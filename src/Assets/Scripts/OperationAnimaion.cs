@@ -36,9 +36,6 @@ namespace Takeout2
         public CanvasGroup[] m_CanvasGroupShow;
         public CanvasGroup[] m_CanvasGroupHide;
 
-
-        int index;
-
         
 
         private void Start()
@@ -59,6 +56,7 @@ namespace Takeout2
             m_Tweener = DOTween.Sequence().SetAutoKill(false).Pause();
             for (int i = 0; i < m_AnimInfos.Length; i++)
             {
+                int index = i;
                 switch (m_AnimInfos[i].m_AnimType)
                 {
                     case AnimType.Move:
@@ -67,48 +65,43 @@ namespace Takeout2
                                 if (m_AnimInfos[index].m_CallBack!=null) {
                                     m_AnimInfos[index].m_CallBack.Invoke();
                                 }
-                                index++;
                                 Debug.Log("Tweener Move OnComplete");
                             }));
                         break;
                     case AnimType.PunchRotate:
                         m_Tweener.Insert(m_AnimInfos[i].m_Delay, 
-                            m_AnimInfos[i].m_Trans.DOPunchRotation(m_AnimInfos[i].m_Value, m_AnimInfos[i].m_Time, m_AnimInfos[i].m_Vibrato)).OnComplete(() => {
+                            m_AnimInfos[i].m_Trans.DOPunchRotation(m_AnimInfos[i].m_Value, m_AnimInfos[i].m_Time, m_AnimInfos[i].m_Vibrato).OnComplete(() => {
                                 if (m_AnimInfos[index].m_CallBack != null) {
                                     m_AnimInfos[index].m_CallBack.Invoke();
                                 }
-                                index++;
                                 Debug.Log("Tweener PunchRotate OnComplete");
-                            });
+                            }));
                         break;
                     case AnimType.Rotate:
                         m_Tweener.Insert(m_AnimInfos[i].m_Delay, 
-                            m_AnimInfos[i].m_Trans.DORotate(m_AnimInfos[i].m_Value, m_AnimInfos[i].m_Time)).OnComplete(() => {
+                            m_AnimInfos[i].m_Trans.DORotate(m_AnimInfos[i].m_Value, m_AnimInfos[i].m_Time).OnComplete(() => {
                                 if (m_AnimInfos[index].m_CallBack != null) {
                                     m_AnimInfos[index].m_CallBack.Invoke();
                                 }
-                                index++;
                                 Debug.Log("Tweener Rotate OnComplete");
-                            });
+                            }));
                         break;
                     case AnimType.Jump:
-                        m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Trans.DOLocalJump(m_AnimInfos[i].m_Value, 50, 1, m_AnimInfos[i].m_Time)).OnComplete(()=> {
+                        m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Trans.DOLocalJump(m_AnimInfos[i].m_Value, 50, 1, m_AnimInfos[i].m_Time).OnComplete(()=> {
                             if (m_AnimInfos[index].m_CallBack != null) {
                                 m_AnimInfos[index].m_CallBack.Invoke();
 
                             }
-                            index++;
                             Debug.Log("Tweener Jump OnComplete");
-                        });
+                        }));
                         break;
                     case AnimType.Fade:
-                        m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Image.DOFade(m_AnimInfos[i].m_Value.z, m_AnimInfos[i].m_Time)).OnComplete(() => {
+                        m_Tweener.Insert(m_AnimInfos[i].m_Delay, m_AnimInfos[i].m_Image.DOFade(m_AnimInfos[i].m_Value.z, m_AnimInfos[i].m_Time).OnComplete(() => {
                             if (m_AnimInfos[index].m_CallBack != null) {
                                 m_AnimInfos[index].m_CallBack.Invoke();
                             }
-                            index++;
                             Debug.Log("Tweener Fade OnComplete");
-                        });
+                        }));
                         break;
                 }
                
@@ -137,15 +130,6 @@ namespace Takeout2
                 m_CanvasGroupShow[i].gameObject.SetActive(true);
                 m_CanvasGroupShow[i].DOComplete();
                 m_CanvasGroupShow[i].DOFade(1, 1);
-            }
-            Window_Bag bag =WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
-            for (int i = 0; i < m_GetItemNames.Length; i++)
-            {
-                bag.GetItem(GameDataManager.GetItemInfo(m_GetItemNames[i]),true);
-            }
-            for (int i = 0; i < m_DeleteItemNames.Length; i++)
-            {
-                bag.DeleteItem(m_DeleteItemNames[i]);
             }
 
             if (m_EventTriggerCompleteTween!=null) {

@@ -184,7 +184,7 @@ namespace Takeout2
 						}
 						else
 						{
-							m_BtnPreImage.gameObject.SetActive(value: true);
+							m_BtnPreImage.gameObject.SetActive(value: false);
 							m_BtnNextImage.gameObject.SetActive(value: false);
 							firstBuyPanel.SetActive(value: false);
 						}

@@ -185,9 +185,11 @@ namespace Takeout2
             if (Bag.IsSelect("M10Helmet"))
             {
                 Bag.UseItem();
-                Bag.GetItem(GameDataManager.GetItemInfo("M10OilDrumWithoutPatch"), false);
+                Bag.GetItem(GameDataManager.GetItemInfo(GameDataManager.GetOperation("GetM10IronSheet") ? "M10OilDrumWithoutPatch" : "M10OilDrumWithPatch"), false);
                 ManOilDrum.SetActive(false);
                 ManCreep.SetActive(true);
+                Helmet.SetActive(true);
+                GameDataManager.SetOperation("SetM10Helmet");
             }
             else if (Bag.IsSelect("M10Box"))
             {
@@ -213,7 +215,7 @@ namespace Takeout2
             }
             else
             {
-                Bag.GetItem(GameDataManager.GetItemInfo("M10OilDrumWithoutPatch"), false);
+                Bag.GetItem(GameDataManager.GetItemInfo(GameDataManager.GetOperation("GetM10IronSheet") ? "M10OilDrumWithoutPatch" : "M10OilDrumWithPatch"), false);
                 ManOilDrum.SetActive(false);
                 ManStand.SetActive(true);
             }

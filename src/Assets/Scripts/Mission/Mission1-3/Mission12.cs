@@ -124,6 +124,7 @@ namespace Takeout2
             {
                 WhichFly = 2;
                 Judge();
+                return;
             }
 
             if (GameDataManager.GetOperation("GetM12Bone") == false && WhichFly == 2)
@@ -157,6 +158,7 @@ namespace Takeout2
             {
                 WhichFly = 3;
                 Judge();
+                return;
             }
 
             if (GameDataManager.GetOperation("GetM12Mouse") == false && WhichFly == 3)

@@ -437,9 +437,9 @@ namespace Takeout2 {
                 YellowFireworkEx.SetActive(true);
             });
 
-            SoundManager.Instance.PlayEffect(SoundName.effect_FireworksFly);
             yield return new WaitForSeconds(0.5f);
 
+            SoundManager.Instance.PlayEffect(SoundName.effect_FireworksFly);
             GreenFireworks.DOAnchorPos(new Vector2(GreenFireworks.anchoredPosition.x, GreenFireworks.anchoredPosition.y + 300), 1).SetEase(Ease.Linear).OnComplete(() => {
                 SoundManager.Instance.PlayEffect(SoundName.effect_FireworksEx);
                 GreenFireworks.gameObject.SetActive(false);

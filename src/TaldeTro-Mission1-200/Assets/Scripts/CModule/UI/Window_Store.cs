@@ -73,6 +73,7 @@ namespace Takeout2
                     if (a <= 0)
                     {
                         ///冷却好了
+                        PlayerPrefs.SetString("AdCellTime", "0");
                         GameDataManager.AdCount = 0;
 
                     }
@@ -184,6 +185,7 @@ namespace Takeout2
             if (GameDataManager.Gold < 1000)
             {
                 m_InfiniteGold.enabled = false;
+                m_Gold.enabled = true;
                 m_Gold.text = GameDataManager.Gold.ToString();
             }
             else

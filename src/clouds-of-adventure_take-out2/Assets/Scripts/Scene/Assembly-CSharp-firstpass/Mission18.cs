@@ -152,7 +152,7 @@ namespace Takeout2
             else if (Bag.IsSelect("M14SilverStone"))//銀金蛾的石頭
             {
                 Bag.UseItem(true);
-                FlyStone.sprite = FlyStoneSprite[0];//一般石
+                FlyStone.sprite = FlyStoneSprite[1];//銀石
                 DoFail("StoneCrowAttack");
             }
             else if (Bag.IsSelect("M14GoldStone"))//金豹的石頭
