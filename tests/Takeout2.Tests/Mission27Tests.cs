@@ -7,36 +7,20 @@ namespace Takeout2.Tests
         [Fact]
         public void IronSheetAndHelmetThenTheBoxSucceeds()
         {
-            Mission27 mission = Play<Mission27>(MissionName.Mission27);
-            mission.Helmet.SetActive(false);
-            Give("M4Scissors");
-            Bag.Btn_SelectItem("M4Scissors");
-            mission.Btn_OilDrum();
-            Bag.Btn_SelectItem("M4Scissors");
-            mission.Btn_OilDrum();
+            Mission27 mission = CutTheIronSheet();
             Bag.Btn_SelectItem("M10IronSheet");
             mission.Btn_Man();
             Give("M10Helmet");
             Bag.Btn_SelectItem("M10Helmet");
             mission.Btn_Man();
-            Give("M10Box");
-            Bag.Btn_SelectItem("M10Box");
-            mission.Btn_ManCreep();
-            Wait(4);
-            AssertResult("Succ Mission27");
+            BoxToTheCreepingManSucceeds(mission);
         }
 
         [Fact]
         public void HelmetToTheManInTheDrumThenTheBoxSucceeds()
         {
-            Mission27 mission = Play<Mission27>(MissionName.Mission27);
-            mission.Helmet.SetActive(false);
-            Give("M4Scissors");
-            Bag.Btn_SelectItem("M4Scissors");
-            mission.Btn_OilDrum();
-            Bag.Btn_SelectItem("M4Scissors");
-            mission.Btn_OilDrum();
-            mission.Btn_OilDrum();
+            Mission27 mission = CutTheIronSheet();
+            mission.Btn_OilDrum(); // the drum, now without its patch
             Bag.Btn_SelectItem("M10IronSheet");
             mission.Btn_Man();
             Bag.Btn_SelectItem("M10OilDrumWithoutPatch");
@@ -44,11 +28,7 @@ namespace Takeout2.Tests
             Give("M10Helmet");
             Bag.Btn_SelectItem("M10Helmet");
             mission.Btn_ManOilDrum();
-            Give("M10Box");
-            Bag.Btn_SelectItem("M10Box");
-            mission.Btn_ManCreep();
-            Wait(4);
-            AssertResult("Succ Mission27");
+            BoxToTheCreepingManSucceeds(mission);
         }
 
         [Fact]
@@ -76,6 +56,28 @@ namespace Takeout2.Tests
             Wait(2.5f);
             AssertResult("Fail 34 Mission27");
             Assert.Equal("1", GameDataManager.GetCollectData("CollectM19", "0"));
+        }
+
+        // The scissors cut the vines, then the patch off the oil drum: the iron sheet is in the bag.
+        private static Mission27 CutTheIronSheet()
+        {
+            Mission27 mission = Play<Mission27>(MissionName.Mission27);
+            mission.Helmet.SetActive(false);
+            Give("M4Scissors");
+            Bag.Btn_SelectItem("M4Scissors");
+            mission.Btn_OilDrum();
+            Bag.Btn_SelectItem("M4Scissors");
+            mission.Btn_OilDrum();
+            return mission;
+        }
+
+        private void BoxToTheCreepingManSucceeds(Mission27 mission)
+        {
+            Give("M10Box");
+            Bag.Btn_SelectItem("M10Box");
+            mission.Btn_ManCreep();
+            Wait(4);
+            AssertResult("Succ Mission27");
         }
     }
 }
