@@ -166,14 +166,14 @@ namespace Takeout2
                 Bag.UseItem(true);
                 if (GameDataManager.GetOperation("BridgeOk1"))
                 {
-                    ExtendClass.SetActive(CrowTree1, false);
-                    ExtendClass.SetActive(CrowTree2, false);
-                    ExtendClass.SetActive(CrowFly, true);
+                    CrowTree1.SetActive(false);
+                    CrowTree2.SetActive(false);
+                    CrowFly.SetActive(true);
                     GameDataManager.SetOperation("BridgeOk2");
                     CoroutineManager.Instance.DelayStart(0.3f, () =>
                     {
-                        ExtendClass.SetActive(CrowFly, false);
-                        ExtendClass.SetActive(Panel2CrowBridge, true);//橋
+                        CrowFly.SetActive(false);
+                        Panel2CrowBridge.SetActive(true);//橋
                         Panel2YellowMan.CatRun(new Vector2(-420, -16), 2.5f, () =>
                         {
                             if (IsRun)
@@ -193,17 +193,17 @@ namespace Takeout2
                 }
                 else
                 {
-                    ExtendClass.SetActive(CrowTree1, false);
-                    ExtendClass.SetActive(CrowTree2, false);
-                    ExtendClass.SetActive(CrowFly, true);
+                    CrowTree1.SetActive(false);
+                    CrowTree2.SetActive(false);
+                    CrowFly.SetActive(true);
                     GameDataManager.SetOperation("BridgeOk1");
                     CoroutineManager.Instance.DelayStart(0.3f, () =>
                     {
-                        ExtendClass.SetActive(CrowFly, false);
-                        ExtendClass.SetActive(CrowTree1, true);
-                        ExtendClass.SetActive(CrowTree2, true);
-                        ExtendClass.SetActive(Panel1CrowBridge, true);//橋
-                        ExtendClass.SetActive(BtnRight, true);
+                        CrowFly.SetActive(false);
+                        CrowTree1.SetActive(true);
+                        CrowTree2.SetActive(true);
+                        Panel1CrowBridge.SetActive(true);//橋
+                        BtnRight.SetActive(true);
                     });
                 }
             }
@@ -218,19 +218,19 @@ namespace Takeout2
             if (Bag.IsSelect("M14Axe"))
             {
                 Bag.UseItem(true);
-                ExtendClass.SetActive(Pit, false);
+                Pit.SetActive(false);
                 GameDataManager.SetOperation("SetAxe");
             }
             else if (Bag.IsSelect("M14SilverAxe"))
             {
                 Bag.UseItem(true);
-                ExtendClass.SetActive(Pit, false);
+                Pit.SetActive(false);
                 GameDataManager.SetOperation("SetAxe");
             }
             else if (Bag.IsSelect("M14GoldAxe"))
             {
                 Bag.UseItem(true);
-                ExtendClass.SetActive(Pit, false);
+                Pit.SetActive(false);
                 GameDataManager.SetOperation("SetAxe");
             }
         }
@@ -266,12 +266,12 @@ namespace Takeout2
         void TreeFalls()
         {
             UIRoot.Instance.m_LoadingBg.raycastTarget = true;
-            ExtendClass.SetActive(CutTreeAxe, true);
+            CutTreeAxe.SetActive(true);
             CutTreeAxe.rectTransform.DOLocalRotate(new Vector3(0, 0, 120), 0.25f).SetLoops(4, LoopType.Yoyo).SetEase(Ease.Linear);
             CoroutineManager.Instance.DelayStart(0.5f, () =>
             {
-                ExtendClass.SetActive(Tree,false);
-                ExtendClass.SetActive(TreeFall, true);
+                Tree.SetActive(false);
+                TreeFall.SetActive(true);
                 TreeFallRotate.DOLocalRotate(new Vector3(0, 0, 120), 0.5f).SetEase(Ease.Linear).OnComplete(() =>
                 {
                     SoundManager.Instance.PlayEffect(SoundName.effect_fall);
@@ -280,7 +280,7 @@ namespace Takeout2
             CoroutineManager.Instance.DelayStart(1f, () =>
             {
                 UIRoot.Instance.m_LoadingBg.raycastTarget = false;
-                ExtendClass.SetActive(CutTreeAxe, false);
+                CutTreeAxe.SetActive(false);
                 DoFail("TreeCrowAttack");
             });
         }
@@ -310,20 +310,20 @@ namespace Takeout2
         #region 河川精靈冒出
         void AchelousEmerge(int Index)
         {
-            ExtendClass.SetActive(BtnRiver, false);
+            BtnRiver.SetActive(false);
             Achelous.gameObject.SetActive(true);
             Achelous.DOScale(new Vector3(1, 1, 1), 1).SetEase(Ease.Linear);
             SoundManager.Instance.PlayEffect(SoundName.effect_SuckItem);
             if (Index==0)
             {
-                ExtendClass.SetActive(AllAxe, true);
-                ExtendClass.SetActive(AllStone, false);
+                AllAxe.SetActive(true);
+                AllStone.SetActive(false);
                 isAxe = true;
             }
             else if (Index == 1)
             {
-                ExtendClass.SetActive(AllAxe, false);
-                ExtendClass.SetActive(AllStone, true);
+                AllAxe.SetActive(false);
+                AllStone.SetActive(true);
                 isStone = true;
             }
             return;
@@ -333,12 +333,12 @@ namespace Takeout2
         /// </summary>
         public void Achelousdisappear()
         {
-            ExtendClass.SetActive(AllAxe, false);
-            ExtendClass.SetActive(AllStone, false);
+            AllAxe.SetActive(false);
+            AllStone.SetActive(false);
             Achelous.DOScale(new Vector3(0.5f,0.5f,1), 1).SetEase(Ease.Linear).OnComplete(() =>
             {
                 Achelous.gameObject.SetActive(false);
-                ExtendClass.SetActive(BtnRiver, true);
+                BtnRiver.SetActive(true);
             });
         }
         #endregion
@@ -364,19 +364,19 @@ namespace Takeout2
             if (operationName == "StoneCrowAttack")//石頭的烏鴉
             {
                 Panel1BlueMan.SetActive(false);
-                ExtendClass.SetActive(ManThrowStone, true);
-                ExtendClass.SetActive(FlyStone, true);
+                ManThrowStone.SetActive(true);
+                FlyStone.SetActive(true);
                 ManThrowStone.rectTransform.localScale = new Vector3(1.05f, 1.05f, 1);
                 ManThrowLeg.DOLocalRotate(new Vector3(0, 0, 40), 0.5f).OnComplete(() =>
                 {
                     ThrowStone.DOAnchorPos(new Vector2(300, 150), 0.5f).SetEase(Ease.Linear).OnComplete(() =>
                     {
                         ThrowStone.gameObject.SetActive(false);
-                        ExtendClass.SetActive(ManThrowStone, false);
-                        ExtendClass.SetActive(CrowTree1,false);
-                        ExtendClass.SetActive(CrowTree2,false);
-                        ExtendClass.SetActive(FlyStone, false);
-                        ExtendClass.SetActive(AttackedByCrows, true);
+                        ManThrowStone.SetActive(false);
+                        CrowTree1.SetActive(false);
+                        CrowTree2.SetActive(false);
+                        FlyStone.SetActive(false);
+                        AttackedByCrows.SetActive(true);
                         SoundManager.Instance.PlayEffect(SoundName.effect_ContinuousFiring);
                         CrowAttack.rectTransform.DOLocalRotate(new Vector3(0, 0, 3), 0.1f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
                     });
@@ -390,7 +390,7 @@ namespace Takeout2
             else if(operationName=="TreeCrowAttack")//樹的烏鴉
             {
                 Panel1BlueMan.SetActive(false);
-                ExtendClass.SetActive(AttackedByCrows, true);
+                AttackedByCrows.SetActive(true);
                 SoundManager.Instance.PlayEffect(SoundName.effect_ContinuousFiring);
                 CrowAttack.rectTransform.DOLocalRotate(new Vector3(0, 0, 3), 0.1f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
                 GameDataManager.AddCollect("M25Collect2", 25);
@@ -404,7 +404,7 @@ namespace Takeout2
                 Panel1BlueMan.CatRun(new Vector2(162, -52), 1.5f, () =>
                 {
                     Panel1BlueMan.SetActive(false);
-                    ExtendClass.SetActive(ManOverboardPanel1, true);
+                    ManOverboardPanel1.SetActive(true);
                     SoundManager.Instance.PlayEffect(SoundName.effect_Water);
                 });
                 GameDataManager.AddCollect("M25Collect3", 25);
@@ -422,7 +422,7 @@ namespace Takeout2
                     Panel2BlueMan.CatRun(new Vector2(-260, -45), 0.3f, () =>
                     {
                         SoundManager.Instance.PlayEffect(SoundName.effect_Water);
-                        ExtendClass.SetActive(ManOverboardPanel2, true);
+                        ManOverboardPanel2.SetActive(true);
                         Panel2BlueMan.SetActive(false);
                     });
                 });
@@ -440,8 +440,8 @@ namespace Takeout2
                 {
                     SoundManager.Instance.PlayEffect(SoundName.effect_ManSurprise);
                     Panel1.SetActive(false);//切換畫面到1panel2
-                    ExtendClass.SetActive(BlueManSurprise, true);
-                    ExtendClass.SetActive(YellowManSurprise, true);
+                    BlueManSurprise.SetActive(true);
+                    YellowManSurprise.SetActive(true);
                 });
                 GameDataManager.AddCollect("M25Collect4", 25);
                 CoroutineManager.Instance.DelayStart(4f, () =>

@@ -121,8 +121,8 @@ public void Btn_Man()
 		IsRun = true;
 		CoroutineManager.Instance.DelayStart(1f, delegate
 		{
-			ExtendClass.SetActive(ManOnMotor, false);
-			ExtendClass.SetActive(ManThirsty, true);
+			ManOnMotor.SetActive(false);
+			ManThirsty.SetActive(true);
 		});
 		CoroutineManager.Instance.DelayStart(4f, delegate
 		{
@@ -147,14 +147,14 @@ public void Btn_Man()
 	else if (Bag.IsSelect("M3BarrelsOfOil"))
 	{
 		Bag.UseItem(remove: true);
-		ExtendClass.SetActive(ManOnMotor, false);
-		ExtendClass.SetActive(ManAddOil, true);
+		ManOnMotor.SetActive(false);
+		ManAddOil.SetActive(true);
 		UIRoot.Instance.m_LoadingBg.raycastTarget = true;
 		GameDataManager.SetOperation("AddOil");
 		CoroutineManager.Instance.DelayStart(1f, delegate
 		{
-			ExtendClass.SetActive(ManOnMotor, true);
-			ExtendClass.SetActive(ManAddOil, false);
+			ManOnMotor.SetActive(true);
+			ManAddOil.SetActive(false);
 			Bag.GetItem(GameDataManager.GetItemInfo("M3EmptyBarrel"));
 			UIRoot.Instance.m_LoadingBg.raycastTarget = false;
 		});
@@ -184,9 +184,9 @@ public override void DoFail(string operationName)
 		MovePanel.DOPause();
 		Wheel[0].DOPause();
 		Wheel[1].DOPause();
-		ExtendClass.SetActive(ManLackWater, true);
-		ExtendClass.SetActive(ManOnMotor, false);
-		ExtendClass.SetActive(ManThirsty, false);
+		ManLackWater.SetActive(true);
+		ManOnMotor.SetActive(false);
+		ManThirsty.SetActive(false);
 		GameDataManager.AddCollect("M9Collect1", 9);
 		CoroutineManager.Instance.DelayStart(2f, delegate
 		{

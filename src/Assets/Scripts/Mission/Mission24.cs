@@ -83,8 +83,8 @@ public void Btn_Man()
 	else if (Bag.IsSelect("M9Hummer"))
 	{
 		Bag.UseItem(remove: true);
-		ExtendClass.SetActive(ManStand, false);
-		ExtendClass.SetActive(ManWithHummer, true);
+		ManStand.SetActive(false);
+		ManWithHummer.SetActive(true);
 		GameDataManager.SetOperation("ManWithHummer");
 	}
 	else
@@ -121,7 +121,7 @@ public void Btn_Knock(int index)
 				UIRoot.Instance.m_LoadingBg.raycastTarget = false;
 				if (KnockNumber < 3)
 				{
-					ExtendClass.SetActive(Hole[KnockNumber], true);
+					Hole[KnockNumber].SetActive(true);
 					KnockNumber++;
 				}
 				else
@@ -141,7 +141,7 @@ public void Btn_Knock(int index)
 				UIRoot.Instance.m_LoadingBg.raycastTarget = false;
 				if (KnockNumber < 3)
 				{
-					ExtendClass.SetActive(Hole[KnockNumber], true);
+					Hole[KnockNumber].SetActive(true);
 					KnockNumber++;
 				}
 				else
@@ -168,14 +168,14 @@ public void Btn_DarkClouds()
 	GameDataManager.SetOperation("LeadThunder");
 	DarkClouds.GetComponent<Image>().raycastTarget = false;
 	UIRoot.Instance.m_LoadingBg.raycastTarget = true;
-	ExtendClass.SetActive(ManWithHummer, false);
-	ExtendClass.SetActive(ManLead, true);
+	ManWithHummer.SetActive(false);
+	ManLead.SetActive(true);
 	CoroutineManager.Instance.DelayStart(1f, delegate
 	{
 		UIRoot.Instance.m_LoadingBg.raycastTarget = false;
-		ExtendClass.SetActive(ManLead, false);
+		ManLead.SetActive(false);
 		SoundManager.Instance.PlayEffect(SoundName.effect_LightningSurround);
-		ExtendClass.SetActive(Thor, true);
+		Thor.SetActive(true);
 		Thor.rectTransform.DOAnchorPos(new Vector2(190f, 20f), 1f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
 	});
 }
@@ -195,14 +195,14 @@ private void IsWearContributes()
 	{
 		for (int i = 0; i < ContributesImages.Length; i++)
 		{
-			ExtendClass.SetActive(ContributesImages[i], true);
+			ContributesImages[i].SetActive(true);
 		}
 	}
 	else
 	{
 		for (int j = 0; j < ContributesImages.Length; j++)
 		{
-			ExtendClass.SetActive(ContributesImages[j], false);
+			ContributesImages[j].SetActive(false);
 		}
 	}
 }
@@ -213,35 +213,35 @@ private void IsWearBD()
 	{
 		for (int i = 0; i < BDImages.Length; i++)
 		{
-			ExtendClass.SetActive(BDImages[i], true);
+			BDImages[i].SetActive(true);
 		}
 	}
 	else
 	{
 		for (int j = 0; j < BDImages.Length; j++)
 		{
-			ExtendClass.SetActive(BDImages[j], false);
+			BDImages[j].SetActive(false);
 		}
 	}
 }
 
 private void ManDash()
 {
-	ExtendClass.SetActive(Panel3, true);
-	ExtendClass.SetActive(Panel1, false);
+	Panel3.SetActive(true);
+	Panel1.SetActive(false);
 	ManJumpPanel3.rectTransform.DOScale(new Vector3(0.6f, 0.6f, 0.6f), 2f);
 	ManJumpPanel3.rectTransform.DOAnchorPos(new Vector2(0f, -300f), 2f).SetEase(Ease.InSine).OnComplete(delegate
 	{
 		SoundManager.Instance.PlayEffect(SoundName.effect_ManDrop);
-		ExtendClass.SetActive(ManJumpPanel3, false);
-		ExtendClass.SetActive(ManFall, true);
+		ManJumpPanel3.SetActive(false);
+		ManFall.SetActive(true);
 		Panel3.GetComponent<RectTransform>().DOShakePosition(1.5f, new Vector2(30f, 30f)).SetEase(Ease.Linear);
 		CoroutineManager.Instance.DelayStart(1f, delegate
 		{
-			ExtendClass.SetActive(ManFall, false);
-			ExtendClass.SetActive(Smoke, true);
+			ManFall.SetActive(false);
+			Smoke.SetActive(true);
 			Smoke.DOFade(0f, 2f);
-			ExtendClass.SetActive(DeadBox, true);
+			DeadBox.SetActive(true);
 		});
 	});
 }
@@ -251,19 +251,19 @@ public override void DoFail(string operationName)
 	base.DoFail(operationName);
 	if (operationName == "ManBlownAway")
 	{
-		ExtendClass.SetActive(ManStand, false);
-		ExtendClass.SetActive(ManJump, true);
+		ManStand.SetActive(false);
+		ManJump.SetActive(true);
 		ManJump.rectTransform.DOAnchorPos(new Vector2(0f, -900f), 1.5f).SetEase(Ease.InSine).OnComplete(delegate
 		{
-			ExtendClass.SetActive(Panel3, true);
-			ExtendClass.SetActive(Panel1, false);
+			Panel3.SetActive(true);
+			Panel1.SetActive(false);
 			ManJumpPanel3.rectTransform.DOScale(new Vector3(0.8f, 0.8f, 0.8f), 1f);
 			ManJumpPanel3.rectTransform.DOAnchorPos(new Vector2(0f, 250f), 1f).SetEase(Ease.InSine).OnComplete(delegate
 			{
 				SoundManager.Instance.PlayEffect(SoundName.effect_wind);
-				ExtendClass.SetActive(ManJumpPanel3, false);
-				ExtendClass.SetActive(ManBlownAway, true);
-				ExtendClass.SetActive(Wind, true);
+				ManJumpPanel3.SetActive(false);
+				ManBlownAway.SetActive(true);
+				Wind.SetActive(true);
 				ManBlownAway.rectTransform.DOAnchorPos(new Vector2(420f, ManBlownAway.rectTransform.anchoredPosition.y), 4f);
 				for (int i = 0; i < Cloud.Length; i++)
 				{
@@ -279,8 +279,8 @@ public override void DoFail(string operationName)
 	}
 	else if (operationName == "ManDashed")
 	{
-		ExtendClass.SetActive(ManStand, false);
-		ExtendClass.SetActive(ManJump, true);
+		ManStand.SetActive(false);
+		ManJump.SetActive(true);
 		ManJump.rectTransform.DOAnchorPos(new Vector2(0f, -900f), 1.5f).SetEase(Ease.InSine).OnComplete(delegate
 		{
 			ManDash();
@@ -293,12 +293,12 @@ public override void DoFail(string operationName)
 	}
 	else if (operationName == "PlaneBreak")
 	{
-		ExtendClass.SetActive(PlaneExplosion[0], true);
+		PlaneExplosion[0].SetActive(true);
 		SoundManager.Instance.PlayEffect(SoundName.effect_Explosion);
 		CoroutineManager.Instance.DelayStart(0.5f, delegate
 		{
-			ExtendClass.SetActive(PlaneExplosion[1], true);
-			ExtendClass.SetActive(PlaneExplosion[2], true);
+			PlaneExplosion[1].SetActive(true);
+			PlaneExplosion[2].SetActive(true);
 		});
 		GameDataManager.AddCollect("M22Collect3", 22);
 		CoroutineManager.Instance.DelayStart(1.5f, delegate
@@ -308,12 +308,12 @@ public override void DoFail(string operationName)
 	}
 	else if (operationName == "DrawFireOneself")
 	{
-		ExtendClass.SetActive(ManWithHummer, false);
-		ExtendClass.SetActive(ManLead, true);
+		ManWithHummer.SetActive(false);
+		ManLead.SetActive(true);
 		CoroutineManager.Instance.DelayStart(1.5f, delegate
 		{
-			ExtendClass.SetActive(ManLead, false);
-			ExtendClass.SetActive(ManDrawFire, true);
+			ManLead.SetActive(false);
+			ManDrawFire.SetActive(true);
 		});
 		GameDataManager.AddCollect("M22Collect4", 22);
 		CoroutineManager.Instance.DelayStart(3f, delegate
@@ -323,18 +323,18 @@ public override void DoFail(string operationName)
 	}
 	else if (operationName == "ManBeingHit")
 	{
-		ExtendClass.SetActive(ManStand, false);
-		ExtendClass.SetActive(ManJump, true);
+		ManStand.SetActive(false);
+		ManJump.SetActive(true);
 		ManJump.rectTransform.DOAnchorPos(new Vector2(0f, -900f), 1.5f).SetEase(Ease.InSine).OnComplete(delegate
 		{
-			ExtendClass.SetActive(Panel3, true);
-			ExtendClass.SetActive(Panel1, false);
+			Panel3.SetActive(true);
+			Panel1.SetActive(false);
 			ManJumpPanel3.rectTransform.DOScale(new Vector3(0.8f, 0.8f, 0.8f), 1f);
 			ManJumpPanel3.rectTransform.DOAnchorPos(new Vector2(0f, 250f), 1f).SetEase(Ease.InSine).OnComplete(delegate
 			{
 				SoundManager.Instance.PlayEffect(SoundName.effect_ManDrop);
-				ExtendClass.SetActive(ManJumpPanel3, false);
-				ExtendClass.SetActive(ManBeingHit, true);
+				ManJumpPanel3.SetActive(false);
+				ManBeingHit.SetActive(true);
 			});
 		});
 		GameDataManager.AddCollect("M22Collect5", 22);

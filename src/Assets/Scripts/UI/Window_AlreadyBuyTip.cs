@@ -150,7 +150,7 @@ namespace Takeout2
 
 		private void EnterTip()
 		{
-			ExtendClass.SetActive(m_videoImage, isActive: false);
+			m_videoImage.SetActive(isActive: false);
 			infoCount = 0;
 			nowMisAreadyBuyTipIDs.Clear();
 			nowMisAreadyBuyTipIDs = TipManager.Instance.GetMissionAreadyBuyTips(m_MissionId);
@@ -172,15 +172,15 @@ namespace Takeout2
 				{
 					m_BtnPreImage.gameObject.SetActive(value: false);
 					m_BtnNextImage.gameObject.SetActive(value: false);
-					ExtendClass.SetActive(m_videoImage, isActive: false);
+					m_videoImage.SetActive(isActive: false);
 					ShowLastImage();
 					if (IsCheckOk(nowMisAreadyBuyTipIDs[0]))
 					{
 						TipsInfo tipsInfo = CheckBuy();
 						if (tipsInfo != null)
 						{
-							ExtendClass.SetActive(m_BtnNextImage, isActive: true);
-							ExtendClass.SetActive(m_videoImage, isActive: true);
+							m_BtnNextImage.SetActive(isActive: true);
+							m_videoImage.SetActive(isActive: true);
 						}
 						else
 						{
@@ -194,15 +194,15 @@ namespace Takeout2
 						TipsInfo tipsInfo2 = CheckBuy();
 						if (tipsInfo2 != null)
 						{
-							ExtendClass.SetActive(m_BtnNextImage, isActive: true);
-							ExtendClass.SetActive(m_videoImage, isActive: true);
+							m_BtnNextImage.SetActive(isActive: true);
+							m_videoImage.SetActive(isActive: true);
 						}
 					}
 				}
 				else
 				{
 					m_BtnPreImage.gameObject.SetActive(value: false);
-					ExtendClass.SetActive(m_videoImage, isActive: false);
+					m_videoImage.SetActive(isActive: false);
 					int num = -1;
 					for (int k = 0; k < nowMisAreadyBuyTipIDs.Count; k++)
 					{
@@ -218,12 +218,12 @@ namespace Takeout2
 					{
 						if (num + 1 == nowMisAreadyBuyTipIDs.Count)
 						{
-							ExtendClass.SetActive(m_videoImage, isActive: false);
+							m_videoImage.SetActive(isActive: false);
 							m_BtnNextImage.gameObject.SetActive(value: false);
 							TipsInfo tipsInfo3 = CheckBuy();
 							if (tipsInfo3 != null)
 							{
-								ExtendClass.SetActive(m_videoImage, isActive: true);
+								m_videoImage.SetActive(isActive: true);
 								m_BtnNextImage.gameObject.SetActive(value: true);
 							}
 							if (nowMisAreadyBuyTipIDs.Count == 1)
@@ -246,7 +246,7 @@ namespace Takeout2
 									TipsInfo tipsInfo4 = CheckBuy();
 									if (tipsInfo4 != null)
 									{
-										ExtendClass.SetActive(m_videoImage, isActive: true);
+										m_videoImage.SetActive(isActive: true);
 										m_BtnNextImage.gameObject.SetActive(value: true);
 									}
 									else
@@ -271,7 +271,7 @@ namespace Takeout2
 						m_BtnNextImage.gameObject.SetActive(value: true);
 						if (tipsInfo5 != null)
 						{
-							ExtendClass.SetActive(m_videoImage, isActive: true);
+							m_videoImage.SetActive(isActive: true);
 							m_BtnNextImage.gameObject.SetActive(value: true);
 						}
 						else
@@ -354,7 +354,7 @@ namespace Takeout2
 				{
 					m_BtnPreImage.gameObject.SetActive(value: false);
 				}
-				ExtendClass.SetActive(m_videoImage, isActive: false);
+				m_videoImage.SetActive(isActive: false);
 			}
 		}
 
@@ -378,12 +378,12 @@ namespace Takeout2
 					TipsInfo tipsInfo = CheckBuy();
 					if (tipsInfo != null)
 					{
-						ExtendClass.SetActive(m_videoImage, isActive: true);
-						ExtendClass.SetActive(m_BtnNextImage, isActive: true);
+						m_videoImage.SetActive(isActive: true);
+						m_BtnNextImage.SetActive(isActive: true);
 					}
 					else
 					{
-						ExtendClass.SetActive(m_BtnNextImage, isActive: false);
+						m_BtnNextImage.SetActive(isActive: false);
 					}
 				}
 				else
@@ -404,12 +404,12 @@ namespace Takeout2
 					{
 						SaveTipData(tipsInfo3.ID);
 						NowUnlockImage(tipsInfo3.ID);
-						ExtendClass.SetActive(m_videoImage, isActive: false);
+						m_videoImage.SetActive(isActive: false);
 						UnityEngine.Debug.Log((object)"添加第二次提示");
 					}
 					else
 					{
-						ExtendClass.SetActive(m_videoImage, isActive: false);
+						m_videoImage.SetActive(isActive: false);
 						m_BtnNextImage.gameObject.SetActive(value: false);
 					}
 				}
@@ -428,12 +428,12 @@ namespace Takeout2
 							{
 								SaveTipData(tipsInfo4.ID);
 								NowUnlockImage(tipsInfo4.ID);
-								ExtendClass.SetActive(m_videoImage, isActive: false);
+								m_videoImage.SetActive(isActive: false);
 								UnityEngine.Debug.Log((object)"添加第二次提示");
 							}
 							else
 							{
-								ExtendClass.SetActive(m_videoImage, isActive: false);
+								m_videoImage.SetActive(isActive: false);
 								m_BtnNextImage.gameObject.SetActive(value: false);
 							}
 						}
