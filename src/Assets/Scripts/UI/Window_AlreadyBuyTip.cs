@@ -309,7 +309,7 @@ namespace Takeout2
 
 		public void NowUnlockImage(string ID)
 		{
-			nowMisAreadyBuyTipIDs.Add(ID.ToString());
+			nowMisAreadyBuyTipIDs.Add(ID);
 			ShowImage(nowIndex);
 			if (nowMisAreadyBuyTipIDs.Count > 0)
 			{
@@ -334,7 +334,7 @@ namespace Takeout2
 		{
 			for (int i = 0; i < nowMisAreadyBuyTipIDs.Count; i++)
 			{
-				if (nowMisAreadyBuyTipIDs[i].Equals(id.ToString()))
+				if (nowMisAreadyBuyTipIDs[i].Equals(id))
 				{
 					ShowImage(i);
 					nowIndex = i;
@@ -388,7 +388,7 @@ namespace Takeout2
 				}
 				else
 				{
-					Debug.Log((object)"===========OnBtnNextTouch===========1");
+					Debug.Log("===========OnBtnNextTouch===========1");
 				}
 				return;
 			}
@@ -405,7 +405,7 @@ namespace Takeout2
 						SaveTipData(tipsInfo3.ID);
 						NowUnlockImage(tipsInfo3.ID);
 						m_videoImage.SetActive(isActive: false);
-						UnityEngine.Debug.Log((object)"添加第二次提示");
+						Debug.Log("添加第二次提示");
 					}
 					else
 					{
@@ -421,7 +421,7 @@ namespace Takeout2
 						{
 							SaveTipData(tipsInfo2.ID);
 							NowUnlockImage(tipsInfo2.ID);
-							Debug.Log((object)("看广告成功 " + isSucceed));
+							Debug.Log("看广告成功 " + isSucceed);
 							StartTalkingData.TalkingDataWatchAd();
 							TipsInfo tipsInfo4 = CheckBuy();
 							if (tipsInfo4 != null)
@@ -429,7 +429,7 @@ namespace Takeout2
 								SaveTipData(tipsInfo4.ID);
 								NowUnlockImage(tipsInfo4.ID);
 								m_videoImage.SetActive(isActive: false);
-								UnityEngine.Debug.Log((object)"添加第二次提示");
+								Debug.Log("添加第二次提示");
 							}
 							else
 							{
@@ -587,7 +587,7 @@ namespace Takeout2
 					if (isSucceed)
 					{
 						ShowReward();
-						Debug.Log((object)("第一次看广告成功 " + isSucceed));
+						Debug.Log("第一次看广告成功 " + isSucceed);
 						StartTalkingData.TalkingDataWatchAd();
 						TipsInfo tipsInfo2 = CheckBuy();
 						if (tipsInfo2 != null)
@@ -611,7 +611,7 @@ namespace Takeout2
 				SaveTipData(tipsInfo.ID);
 				NowUnlockImage(tipsInfo.ID);
 				ShowTyep();
-				UnityEngine.Debug.Log((object)"添加提示");
+				Debug.Log("添加提示");
 			}
 		}
 
