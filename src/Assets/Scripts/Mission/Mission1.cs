@@ -82,7 +82,6 @@ namespace Takeout2
 
         void Guide01()
         {
-            Window_Bag bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
             UIRoot.Instance.m_Guide.InitClick(new Vector2(50, -15), 50, "Guide01", () => { Guide02(); }, 0, LanguageManager.Instance.GetText("180"));
         }
 

@@ -52,7 +52,7 @@ namespace Takeout2
                     UIRoot.Instance.m_LoadingBg.raycastTarget = false;
                     IsRun = true;
                 });
-            }); ;
+            });
         }
 
         private void Update()

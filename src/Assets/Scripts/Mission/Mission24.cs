@@ -38,7 +38,6 @@ private int KnockNumber;
 private void Start()
 {
 	Bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
-	Bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
 	UIRoot.Instance.m_LoadingBg.raycastTarget = true;
 	Chat.DOFade(1f, 1f).SetLoops(2, LoopType.Yoyo);
 	ChatNeed.DOFade(1f, 1f).SetLoops(2, LoopType.Yoyo).OnComplete(delegate

@@ -50,8 +50,7 @@ namespace Takeout2
 			{
 				UIRoot.Instance.m_LoadingBg.raycastTarget = false;
 			});
-			var item = GameDataManager.GetItemInfo("M4Takeout");
-			Bag.GetItem(item, false);
+			Bag.GetItem(GameDataManager.GetItemInfo("M4Takeout"), false);
 			HairMid.alphaHitTestMinimumThreshold = 0.1f;
 			HairMuch.alphaHitTestMinimumThreshold = 0.1f;
 		}
@@ -266,13 +265,11 @@ namespace Takeout2
 
 		private void Update()
 		{
-			bool flag = this.m_Timer > 0f;
-			if (flag)
+			if (this.m_Timer > 0f)
 			{
 				this.m_Timer -= Time.deltaTime;
 			}
-			bool flag2 = this.m_Timer < 0f;
-			if (flag2)
+			if (this.m_Timer < 0f)
 			{
 				this.m_Timer = 5.9f;
 				this.HairWindingAnim.Play();

@@ -142,7 +142,7 @@ namespace Takeout2
             {
                 IsMove = true;
                 GameDataManager.SetOperation("M7LanternLight");
-                FireFlies.DOAnchorPos(new Vector2(HandsLantern.anchoredPosition.x, HandsLantern.anchoredPosition.y), 0.5f, false).SetEase(Ease.Linear).OnComplete(delegate
+                FireFlies.DOAnchorPos(HandsLantern.anchoredPosition, 0.5f, false).SetEase(Ease.Linear).OnComplete(delegate
                 {
                     IsSleep(Index);
                     FireFlies.SetParent(ManLantern.GetComponent<RectTransform>());

@@ -57,8 +57,7 @@ namespace Takeout2
 
 		private void Awake()
 		{
-			RectTransform rectTransform = (RectTransform)base.transform;
-			initPos = rectTransform.anchoredPosition;
+			initPos = ((RectTransform)base.transform).anchoredPosition;
 			initPos.y += 50f;
 			tipPanel = base.transform.Find("TipsPanel").gameObject;
 			firstBuyPanel = base.transform.Find("FirstBuyPanel").gameObject;
@@ -91,8 +90,7 @@ namespace Takeout2
 				BtnShopNextPanel.SetActive(value: false);
 			}
 			GameDataManager.GamePause(0, true);
-			int m_MissionId = (int)(MissionManager.Instance.m_MissionNow.m_MissionName + 1);
-			this.m_MissionId = m_MissionId;
+			m_MissionId = (int)(MissionManager.Instance.m_MissionNow.m_MissionName + 1);
 			ShowTyep();
 		}
 
@@ -107,8 +105,7 @@ namespace Takeout2
 
 		private bool IsNowMissionAreadyBuyTip()
 		{
-			List<string> missionAreadyBuyTips = TipManager.Instance.GetMissionAreadyBuyTips(m_MissionId);
-			return (missionAreadyBuyTips.Count > 0) ? true : false;
+			return TipManager.Instance.GetMissionAreadyBuyTips(m_MissionId).Count > 0;
 		}
 
 		private void ShowTyep()
@@ -125,8 +122,7 @@ namespace Takeout2
 				EnterTip();
 				return;
 			}
-			TipsInfo tipsInfo = EnterFisrtTip();
-			if (tipsInfo == null)
+			if (EnterFisrtTip() == null)
 			{
 				tipPanel.SetActive(value: false);
 				firstBuyPanel.SetActive(value: false);
@@ -160,9 +156,9 @@ namespace Takeout2
 				{
 					if (string.Compare(nowMisAreadyBuyTipIDs[i], nowMisAreadyBuyTipIDs[j]) < 0)
 					{
-						string text = nowMisAreadyBuyTipIDs[j];
+						string id = nowMisAreadyBuyTipIDs[j];
 						nowMisAreadyBuyTipIDs[j] = nowMisAreadyBuyTipIDs[i];
-						nowMisAreadyBuyTipIDs[i] = text;
+						nowMisAreadyBuyTipIDs[i] = id;
 					}
 				}
 			}
@@ -176,8 +172,7 @@ namespace Takeout2
 					ShowLastImage();
 					if (IsCheckOk(nowMisAreadyBuyTipIDs[0]))
 					{
-						TipsInfo tipsInfo = CheckBuy();
-						if (tipsInfo != null)
+						if (CheckBuy() != null)
 						{
 							m_BtnNextImage.SetActive(isActive: true);
 							m_videoImage.SetActive(isActive: true);
@@ -191,8 +186,7 @@ namespace Takeout2
 					}
 					else
 					{
-						TipsInfo tipsInfo2 = CheckBuy();
-						if (tipsInfo2 != null)
+						if (CheckBuy() != null)
 						{
 							m_BtnNextImage.SetActive(isActive: true);
 							m_videoImage.SetActive(isActive: true);
@@ -203,25 +197,24 @@ namespace Takeout2
 				{
 					m_BtnPreImage.gameObject.SetActive(value: false);
 					m_videoImage.SetActive(isActive: false);
-					int num = -1;
+					int uncheckedIndex = -1;
 					for (int k = 0; k < nowMisAreadyBuyTipIDs.Count; k++)
 					{
 						string id = nowMisAreadyBuyTipIDs[k];
 						if (!IsCheckOk(id))
 						{
 							ShowImageById(id);
-							num = k;
+							uncheckedIndex = k;
 							break;
 						}
 					}
-					if (num > -1)
+					if (uncheckedIndex > -1)
 					{
-						if (num + 1 == nowMisAreadyBuyTipIDs.Count)
+						if (uncheckedIndex + 1 == nowMisAreadyBuyTipIDs.Count)
 						{
 							m_videoImage.SetActive(isActive: false);
 							m_BtnNextImage.gameObject.SetActive(value: false);
-							TipsInfo tipsInfo3 = CheckBuy();
-							if (tipsInfo3 != null)
+							if (CheckBuy() != null)
 							{
 								m_videoImage.SetActive(isActive: true);
 								m_BtnNextImage.gameObject.SetActive(value: true);
@@ -238,13 +231,12 @@ namespace Takeout2
 						}
 						else
 						{
-							if (num == 0)
+							if (uncheckedIndex == 0)
 							{
 								m_BtnPreImage.gameObject.SetActive(value: false);
-								if (num + 1 == nowMisAreadyBuyTipIDs.Count)
+								if (uncheckedIndex + 1 == nowMisAreadyBuyTipIDs.Count)
 								{
-									TipsInfo tipsInfo4 = CheckBuy();
-									if (tipsInfo4 != null)
+									if (CheckBuy() != null)
 									{
 										m_videoImage.SetActive(isActive: true);
 										m_BtnNextImage.gameObject.SetActive(value: true);
@@ -267,9 +259,8 @@ namespace Takeout2
 					{
 						ShowLastImage();
 						m_BtnPreImage.gameObject.SetActive(value: true);
-						TipsInfo tipsInfo5 = CheckBuy();
 						m_BtnNextImage.gameObject.SetActive(value: true);
-						if (tipsInfo5 != null)
+						if (CheckBuy() != null)
 						{
 							m_videoImage.SetActive(isActive: true);
 							m_BtnNextImage.gameObject.SetActive(value: true);
@@ -321,8 +312,7 @@ namespace Takeout2
 		{
 			if (nowMisAreadyBuyTipIDs.Count > 0 && index > -1 && index < nowMisAreadyBuyTipIDs.Count)
 			{
-				string text = nowMisAreadyBuyTipIDs[index];
-				TipsInfo tipInfoByID = TipManager.Instance.GetTipInfoByID(text);
+				TipsInfo tipInfoByID = TipManager.Instance.GetTipInfoByID(nowMisAreadyBuyTipIDs[index]);
 				m_titleText.text = LanguageManager.Instance.GetText(tipInfoByID.TipLanguage);
 				Sprite sprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.takeout2textures, tipInfoByID.PicName);
 				m_TipImage.sprite = sprite;
@@ -365,18 +355,12 @@ namespace Takeout2
 			{
 				m_BtnPreImage.gameObject.SetActive(value: true);
 			}
-			bool flag = false;
 			if (nowIndex < nowMisAreadyBuyTipIDs.Count)
 			{
 				ShowImage(nowIndex);
-				flag = true;
-			}
-			if (flag)
-			{
 				if (nowIndex + 1 >= nowMisAreadyBuyTipIDs.Count)
 				{
-					TipsInfo tipsInfo = CheckBuy();
-					if (tipsInfo != null)
+					if (CheckBuy() != null)
 					{
 						m_videoImage.SetActive(isActive: true);
 						m_BtnNextImage.SetActive(isActive: true);
@@ -392,18 +376,18 @@ namespace Takeout2
 				}
 				return;
 			}
-			TipsInfo tipsInfo2 = CheckBuy();
-			if (tipsInfo2 != null)
+			TipsInfo nextTip = CheckBuy();
+			if (nextTip != null)
 			{
 				if (GameDataManager.GetSetttingData("BuyAllTips", defaultValue: false) || GameDataManager.IsWhiteBag)
 				{
-					SaveTipData(tipsInfo2.ID);
-					NowUnlockImage(tipsInfo2.ID);
-					TipsInfo tipsInfo3 = CheckBuy();
-					if (tipsInfo3 != null)
+					SaveTipData(nextTip.ID);
+					NowUnlockImage(nextTip.ID);
+					TipsInfo secondTip = CheckBuy();
+					if (secondTip != null)
 					{
-						SaveTipData(tipsInfo3.ID);
-						NowUnlockImage(tipsInfo3.ID);
+						SaveTipData(secondTip.ID);
+						NowUnlockImage(secondTip.ID);
 						m_videoImage.SetActive(isActive: false);
 						Debug.Log("添加第二次提示");
 					}
@@ -419,15 +403,15 @@ namespace Takeout2
 					{
 						if (isSucceed)
 						{
-							SaveTipData(tipsInfo2.ID);
-							NowUnlockImage(tipsInfo2.ID);
+							SaveTipData(nextTip.ID);
+							NowUnlockImage(nextTip.ID);
 							Debug.Log("看广告成功 " + isSucceed);
 							StartTalkingData.TalkingDataWatchAd();
-							TipsInfo tipsInfo4 = CheckBuy();
-							if (tipsInfo4 != null)
+							TipsInfo secondTip = CheckBuy();
+							if (secondTip != null)
 							{
-								SaveTipData(tipsInfo4.ID);
-								NowUnlockImage(tipsInfo4.ID);
+								SaveTipData(secondTip.ID);
+								NowUnlockImage(secondTip.ID);
 								m_videoImage.SetActive(isActive: false);
 								Debug.Log("添加第二次提示");
 							}
@@ -473,13 +457,11 @@ namespace Takeout2
 
 		private bool IsCheckOk(string id)
 		{
-			TipsInfo tipInfoByID = TipManager.Instance.GetTipInfoByID(id);
-			string condition = tipInfoByID.Condition;
-			string[] array = condition.Split(',');
+			string[] operationNames = TipManager.Instance.GetTipInfoByID(id).Condition.Split(',');
 			bool result = true;
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < operationNames.Length; i++)
 			{
-				if (!GameDataManager.GetOperation(array[i]))
+				if (!GameDataManager.GetOperation(operationNames[i]))
 				{
 					result = false;
 				}
@@ -489,24 +471,17 @@ namespace Takeout2
 
 		private bool IsCanBuy(string ID)
 		{
-			bool result = true;
-			TipsInfo tipInfoByID = TipManager.Instance.GetTipInfoByID(ID);
-			string condition = tipInfoByID.Condition;
-			string[] array = condition.Split(',');
-			bool flag = false;
-			for (int i = 0; i < array.Length; i++)
+			string[] operationNames = TipManager.Instance.GetTipInfoByID(ID).Condition.Split(',');
+			bool notDone = false;
+			for (int i = 0; i < operationNames.Length; i++)
 			{
-				if (!GameDataManager.GetOperation(array[i]))
+				if (!GameDataManager.GetOperation(operationNames[i]))
 				{
-					flag = true;
+					notDone = true;
 					break;
 				}
 			}
-			if (!flag)
-			{
-				result = false;
-			}
-			return result;
+			return notDone;
 		}
 
 		private void SaveTipData(string ID)
@@ -553,10 +528,7 @@ namespace Takeout2
 
 		public void OnBtnBuyPuzzles()
 		{
-			TipsInfo tipsInfo = EnterFisrtTip();
-			if (tipsInfo != null)
-			{
-			}
+			EnterFisrtTip();
 		}
 
 		public static Window_AlreadyBuyTip OpenWindow()
@@ -574,8 +546,7 @@ namespace Takeout2
 			if (GameDataManager.GetSetttingData("BuyAllTips", defaultValue: false) || GameDataManager.IsWhiteBag)
 			{
 				ShowReward();
-				TipsInfo tipsInfo = CheckBuy();
-				if (tipsInfo != null)
+				if (CheckBuy() != null)
 				{
 					ShowReward();
 				}
@@ -589,8 +560,7 @@ namespace Takeout2
 						ShowReward();
 						Debug.Log("第一次看广告成功 " + isSucceed);
 						StartTalkingData.TalkingDataWatchAd();
-						TipsInfo tipsInfo2 = CheckBuy();
-						if (tipsInfo2 != null)
+						if (CheckBuy() != null)
 						{
 							ShowReward();
 						}

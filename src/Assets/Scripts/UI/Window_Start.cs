@@ -232,8 +232,7 @@ namespace Takeout2
 
         public void RefreshMissionInfo(int Missionindex)
         {
-            int a = Missionindex - 10;
-            MissionContent.DOAnchorPos(new Vector2(0, a * 70 + 320	), 0);
+            MissionContent.DOAnchorPos(new Vector2(0, (Missionindex - 10) * 70 + 320), 0);
 
             m_MissionInfo.SetActive(true);
             for (int j = 0; j < m_MissionBigSign.Length; j++)

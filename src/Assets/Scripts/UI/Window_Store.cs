@@ -69,8 +69,8 @@ namespace Takeout2
 
                     long old_abs = long.Parse(PlayerPrefs.GetString("AdCellTime", "0"));
 
-                    int a = 3600 - (int)(now_abs - old_abs);
-                    if (a <= 0)
+                    int leftSeconds = 3600 - (int)(now_abs - old_abs);
+                    if (leftSeconds <= 0)
                     {
                         ///冷却好了
                         PlayerPrefs.SetString("AdCellTime", "0");
@@ -79,7 +79,7 @@ namespace Takeout2
                     }
                     else
                     {
-                        TimeSpan span = new TimeSpan(0, 0, 0, a);
+                        TimeSpan span = new TimeSpan(0, 0, 0, leftSeconds);
                         if (m_WaitText != null)
                         {
                             m_WaitText.text = string.Format("{0:hh\\:mm\\:ss}", span);
@@ -216,9 +216,7 @@ namespace Takeout2
                         if (isSucc)
                         {
                             GameDataManager.Gold += 1;
-                            int a = GameDataManager.AdCount;
-                            a++;
-                            GameDataManager.AdCount = a;
+                            GameDataManager.AdCount += 1;
                             WindowManager.Instance.OpenWindow<Window_Bag>(WindowName.Window_Bag).RefreshGoldCount();
                             WindowManager.Instance.OpenWindow<Window_Store>(WindowName.Window_Store).RefreshGoldCount();
                         }
