@@ -38,7 +38,7 @@ namespace Takeout2.Tests
         [Fact]
         public void ChoosingAPlaceShowsItsNumberCollectsAndTrophy()
         {
-            GameDataManager.AddCollect("M2Collect1", 2);
+            GameDataManager.AddCollect("M2Collect1", MissionType.Mission2);
             Menu.Btn_StartSelect();
             Assert.True(Menu.m_MissionSelectGo.activeSelf);
             Menu.Btn_MissionSelect(1);
@@ -189,7 +189,7 @@ namespace Takeout2.Tests
             Assert.False(Menu.m_MissionCollectInfo.activeSelf);
             Menu.Btn_MissionSelect(29);
             Assert.True(Menu.m_MissionCollectInfo.activeSelf && Menu.CollectTrophy[1].gameObject.activeSelf);
-            GameDataManager.AddCollect("M30Collect1", 30);
+            GameDataManager.AddCollect("M30Collect1", MissionType.Mission30);
             Menu.Btn_MissionSelect(29);
             Assert.True(Menu.CollectTrophy[2].gameObject.activeSelf);
             Assert.False(Menu.CollectTrophy[0].gameObject.activeSelf || Menu.CollectTrophy[1].gameObject.activeSelf);

@@ -131,7 +131,7 @@ namespace Takeout2
         /// <summary>
         /// 记录一个收集, 新收集时第 place 关的收集数加一
         /// </summary>
-        public static void AddCollect(string collectName, int place)
+        public static void AddCollect(string collectName, MissionType place)
         {
             Dictionary<string, string> data = ReadData(m_CollectFile);
             if (data.ContainsKey(collectName))
@@ -139,17 +139,12 @@ namespace Takeout2
                 return;
             }
             data[collectName] = "1";
-            string countKey = "CollectM" + (place - 1);
+            string countKey = "CollectM" + ((int)place - 1);
             string count;
             int old = data.TryGetValue(countKey, out count) ? int.Parse(count) : 0;
             data[countKey] = (old + 1).ToString();
             SaveData(m_CollectFile, data);
             Debug.Log("Collect " + collectName);
-        }
-
-        public static void AddCollect(string collectName, MissionType place)
-        {
-            AddCollect(collectName, (int)place);
         }
 
         /// <summary>

@@ -205,7 +205,7 @@ namespace Takeout2
                         }
                     });
                 });
-                GameDataManager.AddCollect("M23Collect1", 23);
+                GameDataManager.AddCollect("M23Collect1", MissionType.Mission23);
                 CoroutineManager.Instance.DelayStart(2, () =>
                 {
                     Window_Result.Fail(10);
@@ -228,7 +228,7 @@ namespace Takeout2
                             });
                         });
                 });
-                GameDataManager.AddCollect("M23Collect2", 23);
+                GameDataManager.AddCollect("M23Collect2", MissionType.Mission23);
                 CoroutineManager.Instance.DelayStart(4.5f, () =>
                 {
                     Window_Result.Fail(33);
@@ -247,7 +247,7 @@ namespace Takeout2
                     ManShiverFire.SetActive(true);
                     SoundManager.Instance.PlayEffect(SoundName.effect_LoudShot);
                 });
-                GameDataManager.AddCollect("M23Collect3", 23);
+                GameDataManager.AddCollect("M23Collect3", MissionType.Mission23);
                 CoroutineManager.Instance.DelayStart(2, () =>
                 {
                     Window_Result.Fail(34);

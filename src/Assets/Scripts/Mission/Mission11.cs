@@ -285,7 +285,7 @@ namespace Takeout2
                     Smoke.color = new Color(255, 255, 255, 1);
                     Smoke.DOFade(0, 2);
                 });
-                GameDataManager.AddCollect("M24Collect1", 24);
+                GameDataManager.AddCollect("M24Collect1", MissionType.Mission24);
                 CoroutineManager.Instance.DelayStart(2, () =>
                 {
                     Window_Result.Fail(40);
@@ -303,7 +303,7 @@ namespace Takeout2
                     ManForgingIron.gameObject.SetActive(false);
                     ManFaint.SetActive(true);
                 });
-                GameDataManager.AddCollect("M24Collect2", 24);
+                GameDataManager.AddCollect("M24Collect2", MissionType.Mission24);
                 CoroutineManager.Instance.DelayStart(2, () =>
                 {
                     Window_Result.Fail(41);
@@ -317,7 +317,7 @@ namespace Takeout2
                 Man.SetActive(false);
                 ManFaint.SetActive(true);
                 SoundManager.Instance.PlayEffect(SoundName.effect_Explosion);
-                GameDataManager.AddCollect("M24Collect3", 24);
+                GameDataManager.AddCollect("M24Collect3", MissionType.Mission24);
                 CoroutineManager.Instance.DelayStart(1.5f, () =>
                 {
                     Window_Result.Fail(42);
@@ -327,7 +327,7 @@ namespace Takeout2
             {
                 ManKnockTired.SetActive(true);
                 SoundManager.Instance.PlayEffect(SoundName.effect_ManTired);
-                GameDataManager.AddCollect("M24Collect4", 24);
+                GameDataManager.AddCollect("M24Collect4", MissionType.Mission24);
                 CoroutineManager.Instance.DelayStart(1.5f, () =>
                 {
                     Window_Result.Fail(43);

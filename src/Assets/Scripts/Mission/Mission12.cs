@@ -289,7 +289,7 @@ namespace Takeout2
                     DogChase.SetActive(true);
                     BlueManEscape.SetActive(true);
                 });
-                GameDataManager.AddCollect("M21Collect1", 21);
+                GameDataManager.AddCollect("M21Collect1", MissionType.Mission21);
                 CoroutineManager.Instance.DelayStart(2, delegate
                 {
                     Window_Result.Fail(35);
@@ -309,7 +309,7 @@ namespace Takeout2
                     DogChase.SetActive(true);
                     BlueManEscape.SetActive(true);
                 });
-                GameDataManager.AddCollect("M21Collect2", 21);
+                GameDataManager.AddCollect("M21Collect2", MissionType.Mission21);
                 CoroutineManager.Instance.DelayStart(2, delegate
                 {
                     Window_Result.Fail(35);
@@ -330,7 +330,7 @@ namespace Takeout2
                 ManThrow.SetActive(false);
                 YellowManSurprise.SetActive(true);
 
-                GameDataManager.AddCollect("M21Collect3", 21);
+                GameDataManager.AddCollect("M21Collect3", MissionType.Mission21);
                 CoroutineManager.Instance.DelayStart(1.5f, delegate
                 {
                     Window_Result.Fail(36);

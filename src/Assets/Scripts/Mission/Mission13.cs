@@ -309,7 +309,7 @@ namespace Takeout2
                     ManDrownedRat.SetActive(true);
                     ManDrownedRatWater.SetActive(true);
                 });
-                GameDataManager.AddCollect("M18Collect1", 18);
+                GameDataManager.AddCollect("M18Collect1", MissionType.Mission18);
                 CoroutineManager.Instance.DelayStart(3.5f, () =>
                 {
                     Window_Result.Fail(16);
@@ -334,7 +334,7 @@ namespace Takeout2
                     ManDrownedRat.SetActive(true);
                     ManDrownedRatWater.SetActive(true);
                 });
-                GameDataManager.AddCollect("M18Collect2", 18);
+                GameDataManager.AddCollect("M18Collect2", MissionType.Mission18);
                 CoroutineManager.Instance.DelayStart(3.5f, () =>
                 {
                     Window_Result.Fail(29);
@@ -349,7 +349,7 @@ namespace Takeout2
                     ManEaterFlower.SetActive(false);
                     ManEaterFlowerBite.SetActive(true);
                 });
-                GameDataManager.AddCollect("M18Collect3", 18);
+                GameDataManager.AddCollect("M18Collect3", MissionType.Mission18);
                 CoroutineManager.Instance.DelayStart(2.5f, () =>
                 {
                     Window_Result.Fail(30);
@@ -373,7 +373,7 @@ namespace Takeout2
                         });
                     });
                 });
-                GameDataManager.AddCollect("M18Collect4", 18);
+                GameDataManager.AddCollect("M18Collect4", MissionType.Mission18);
                 CoroutineManager.Instance.DelayStart(2.5f, () =>
                 {
                     Window_Result.Fail(30);
@@ -408,7 +408,7 @@ namespace Takeout2
                     });
                 });
 
-                GameDataManager.AddCollect("M18Collect5", 18);
+                GameDataManager.AddCollect("M18Collect5", MissionType.Mission18);
                 CoroutineManager.Instance.DelayStart(6f, () =>
                 {
                     Window_Result.Fail(18);
@@ -429,7 +429,7 @@ namespace Takeout2
                     SoundManager.Instance.PlayEffect(SoundName.effect_Water);
                 });
 
-                GameDataManager.AddCollect("M18Collect6", 18);
+                GameDataManager.AddCollect("M18Collect6", MissionType.Mission18);
                 CoroutineManager.Instance.DelayStart(4, () =>
                 {
                     if (SoupSpilled.isActiveAndEnabled)
@@ -461,7 +461,7 @@ namespace Takeout2
                         ManDrownedRatWater.SetActive(true);
                     });
                 });
-                GameDataManager.AddCollect("M18Collect7", 18);
+                GameDataManager.AddCollect("M18Collect7", MissionType.Mission18);
                 CoroutineManager.Instance.DelayStart(8, () =>
                 {
                     Window_Result.Fail(16);

@@ -197,7 +197,7 @@ namespace Takeout2
                     ManWasteTime1.SetActive(true);
                 });
 
-                GameDataManager.AddCollect("M14Collect1", 14);
+                GameDataManager.AddCollect("M14Collect1", MissionType.Mission14);
                 CoroutineManager.Instance.DelayStart(3, delegate
                 {
                     Window_Result.Fail(22);
@@ -213,7 +213,7 @@ namespace Takeout2
                     ManOverboardPanel1.SetActive(true);
                 });
 
-                GameDataManager.AddCollect("M14Collect2", 14);
+                GameDataManager.AddCollect("M14Collect2", MissionType.Mission14);
                 CoroutineManager.Instance.DelayStart(3, delegate
                 {
                     Window_Result.Fail(23);
@@ -234,7 +234,7 @@ namespace Takeout2
                    });
                 });
 
-                GameDataManager.AddCollect("M14Collect2", 14);
+                GameDataManager.AddCollect("M14Collect2", MissionType.Mission14);
                 CoroutineManager.Instance.DelayStart(4, delegate
                 {
                     Window_Result.Fail(23);
@@ -263,7 +263,7 @@ namespace Takeout2
                     });
                 });
 
-                GameDataManager.AddCollect("M14Collect2", 14);
+                GameDataManager.AddCollect("M14Collect2", MissionType.Mission14);
                 CoroutineManager.Instance.DelayStart(3, delegate
                 {
                     Window_Result.Fail(23);

@@ -219,7 +219,7 @@ namespace Takeout2
                     });
                 }
 
-                GameDataManager.AddCollect("M4Collect1", 4);
+                GameDataManager.AddCollect("M4Collect1", MissionType.Mission4);
                 CoroutineManager.Instance.DelayStart(3, delegate
                 {
                     Window_Result.Fail(3);
@@ -238,7 +238,7 @@ namespace Takeout2
                     SpaceCraftMissile();
                 });
 
-                GameDataManager.AddCollect("M4Collect2", 4);
+                GameDataManager.AddCollect("M4Collect2", MissionType.Mission4);
             }
 
             else if (operationName == "BombExplosion")
@@ -253,7 +253,7 @@ namespace Takeout2
                     Man.SetActive(false);
                 });
 
-                GameDataManager.AddCollect("M4Collect3", 4);
+                GameDataManager.AddCollect("M4Collect3", MissionType.Mission4);
                 CoroutineManager.Instance.DelayStart(1.5f, delegate 
                 {
                     Window_Result.Fail(5);
@@ -274,7 +274,7 @@ namespace Takeout2
                     ManCry.SetActive(true);
                 });
 
-                GameDataManager.AddCollect("M4Collect4", 4);
+                GameDataManager.AddCollect("M4Collect4", MissionType.Mission4);
                 CoroutineManager.Instance.DelayStart(4, delegate
                 {
                     Window_Result.Fail(6);

@@ -229,7 +229,7 @@ namespace Takeout2
                         ManFaint.SetActive(true);
                     });
                 });
-                GameDataManager.AddCollect("M28Collect1", 28);
+                GameDataManager.AddCollect("M28Collect1", MissionType.Mission28);
                 CoroutineManager.Instance.DelayStart(2f, () =>
                 {
                     Window_Result.Fail(52);
@@ -264,7 +264,7 @@ namespace Takeout2
                     });
                 });
 
-                GameDataManager.AddCollect("M28Collect2", 28);
+                GameDataManager.AddCollect("M28Collect2", MissionType.Mission28);
             }
             else if (operationName == "RocketsBroken2")
             {
@@ -294,7 +294,7 @@ namespace Takeout2
                     });
                 });
 
-                GameDataManager.AddCollect("M28Collect2", 28);
+                GameDataManager.AddCollect("M28Collect2", MissionType.Mission28);
             }
             else if (operationName == "ManPaintBucket")
             {
@@ -303,7 +303,7 @@ namespace Takeout2
                 ManPaintBucket.SetActive(true);
                 SoundManager.Instance.PlayEffect(SoundName.effect_ManSurprise);
 
-                GameDataManager.AddCollect("M28Collect3", 28);
+                GameDataManager.AddCollect("M28Collect3", MissionType.Mission28);
                 CoroutineManager.Instance.DelayStart(1.5f, () =>
                 {
                     Window_Result.Fail(54);
@@ -327,7 +327,7 @@ namespace Takeout2
                     Panel2IceMan.rectTransform.DOAnchorPos(new Vector2(-50, 130), 2);
                 });
 
-                GameDataManager.AddCollect("M28Collect4", 28);
+                GameDataManager.AddCollect("M28Collect4", MissionType.Mission28);
                 CoroutineManager.Instance.DelayStart(5, () =>
                 {
                     Window_Result.Fail(55);
@@ -338,7 +338,7 @@ namespace Takeout2
                 SoundManager.Instance.PlayEffect(SoundName.effect_SmallExplosion);
                 SpaceSuitBreak.SetActive(true);
 
-                GameDataManager.AddCollect("M28Collect5", 28);
+                GameDataManager.AddCollect("M28Collect5", MissionType.Mission28);
                 M_Anim.DOFade(0, 2).SetEase(Ease.Linear).SetUpdate(true).OnComplete(() =>
                 {
                     Window_Result.Fail(56);

@@ -381,7 +381,7 @@ namespace Takeout2
                         CrowAttack.rectTransform.DOLocalRotate(new Vector3(0, 0, 3), 0.1f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
                     });
                 });
-                GameDataManager.AddCollect("M25Collect1", 25);
+                GameDataManager.AddCollect("M25Collect1", MissionType.Mission25);
                 CoroutineManager.Instance.DelayStart(3f, () =>
                 {
                     Window_Result.Fail(44);
@@ -393,7 +393,7 @@ namespace Takeout2
                 AttackedByCrows.SetActive(true);
                 SoundManager.Instance.PlayEffect(SoundName.effect_ContinuousFiring);
                 CrowAttack.rectTransform.DOLocalRotate(new Vector3(0, 0, 3), 0.1f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
-                GameDataManager.AddCollect("M25Collect2", 25);
+                GameDataManager.AddCollect("M25Collect2", MissionType.Mission25);
                 CoroutineManager.Instance.DelayStart(1.5f, () =>
                 {
                     Window_Result.Fail(44);
@@ -407,7 +407,7 @@ namespace Takeout2
                     ManOverboardPanel1.SetActive(true);
                     SoundManager.Instance.PlayEffect(SoundName.effect_Water);
                 });
-                GameDataManager.AddCollect("M25Collect3", 25);
+                GameDataManager.AddCollect("M25Collect3", MissionType.Mission25);
                 CoroutineManager.Instance.DelayStart(3f, () =>
                 {
                     Window_Result.Fail(23);
@@ -426,7 +426,7 @@ namespace Takeout2
                         Panel2BlueMan.SetActive(false);
                     });
                 });
-                GameDataManager.AddCollect("M14Collect2", 14);
+                GameDataManager.AddCollect("M14Collect2", MissionType.Mission14);
                 CoroutineManager.Instance.DelayStart(4f, () =>
                 {
                     Window_Result.Fail(23);
@@ -443,7 +443,7 @@ namespace Takeout2
                     BlueManSurprise.SetActive(true);
                     YellowManSurprise.SetActive(true);
                 });
-                GameDataManager.AddCollect("M25Collect4", 25);
+                GameDataManager.AddCollect("M25Collect4", MissionType.Mission25);
                 CoroutineManager.Instance.DelayStart(4f, () =>
                 {
                     Window_Result.Fail(45);

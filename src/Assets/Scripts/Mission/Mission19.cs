@@ -178,7 +178,7 @@ namespace Takeout2
                     Boom.SetActive(true);
                     SoundManager.Instance.PlayEffect(SoundName.effect_Explosion);
                 });
-                GameDataManager.AddCollect("M12Collect1", 12);
+                GameDataManager.AddCollect("M12Collect1", MissionType.Mission12);
                 CoroutineManager.Instance.DelayStart(1f, () =>
                 {
                     Window_Result.Fail(19);
@@ -200,7 +200,7 @@ namespace Takeout2
                         ManThirsty.SetActive(true);
                     });
                 });
-                GameDataManager.AddCollect("M12Collect2", 12);
+                GameDataManager.AddCollect("M12Collect2", MissionType.Mission12);
                 CoroutineManager.Instance.DelayStart(6f, () =>
                 {
                     Window_Result.Fail(14);

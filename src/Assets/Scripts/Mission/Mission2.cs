@@ -140,7 +140,7 @@ namespace Takeout2
                     });
                 }));
                 m_Tweener.Insert(1, ManArm.DOLocalRotate(new Vector3(0, 0, -75f), 1f).SetEase(Ease.Linear));
-                GameDataManager.AddCollect("M10Collect1", 10);
+                GameDataManager.AddCollect("M10Collect1", MissionType.Mission10);
             }
             else if (operationName == "CustomerAngry")
             {
@@ -152,7 +152,7 @@ namespace Takeout2
                     CustomerAngry.gameObject.SetActive(true);
                     SoundManager.Instance.PlayEffect(SoundName.effect_WomanAngry);
                 });
-                GameDataManager.AddCollect("M10Collect2", 10);
+                GameDataManager.AddCollect("M10Collect2", MissionType.Mission10);
                 CoroutineManager.Instance.DelayStart(4.5f, () =>
                 {
                     Window_Result.Fail(15);

@@ -260,14 +260,14 @@ namespace Takeout2
                     Panel4Explosion.SetActive(true);
                     Panel4ManFaint.SetActive(true);
                 });
-                GameDataManager.AddCollect("M27Collect1", 27);
+                GameDataManager.AddCollect("M27Collect1", MissionType.Mission27);
                 CoroutineManager.Instance.DelayStart(2f, () => { Window_Result.Fail(50); });                
             }
             else if(operationName=="ManTired") {
                 Man.SetActive(false);
                 Panel4ManTired.SetActive(true);
                 SoundManager.Instance.PlayEffect(SoundName.effect_ManTired);
-                GameDataManager.AddCollect("M27Collect2", 27);
+                GameDataManager.AddCollect("M27Collect2", MissionType.Mission27);
                 CoroutineManager.Instance.DelayStart(1.5f, () => { Window_Result.Fail(51); });
             }
         }

@@ -200,13 +200,13 @@ namespace Takeout2 {
             if (operationName == "CaughtUpExplosion") {
                 SoundManager.Instance.PlayEffect(SoundName.effect_SmallExplosion);
                 SpaceSuitBreak.SetActive(true);
-                GameDataManager.AddCollect("M29Collect1",29);
+                GameDataManager.AddCollect("M29Collect1", MissionType.Mission29);
                 M_Anim.DOFade(0, 1).SetEase(Ease.Linear).SetUpdate(true).OnComplete(() =>  { Window_Result.Fail(56);});
             }
             else if(operationName=="ManSpaceSuitBreak") {
                 SoundManager.Instance.PlayEffect(SoundName.effect_SmallExplosion);
                 SpaceSuitBreak.SetActive(true);
-                GameDataManager.AddCollect("M29Collect2",29);
+                GameDataManager.AddCollect("M29Collect2", MissionType.Mission29);
                 M_Anim.DOFade(0, 2).SetEase(Ease.Linear).SetUpdate(true).OnComplete(() => { Window_Result.Fail(56); });
             }
         }

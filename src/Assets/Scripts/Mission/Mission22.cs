@@ -381,7 +381,7 @@ namespace Takeout2 {
                     });
                 });
 
-                GameDataManager.AddCollect("M30Collect1", 30);
+                GameDataManager.AddCollect("M30Collect1", MissionType.Mission30);
                 CoroutineManager.Instance.DelayStart(10, () => {
                     Window_Result.PassAll();
                 });

@@ -187,7 +187,7 @@ public override void DoFail(string operationName)
 		ManLackWater.SetActive(true);
 		ManOnMotor.SetActive(false);
 		ManThirsty.SetActive(false);
-		GameDataManager.AddCollect("M9Collect1", 9);
+		GameDataManager.AddCollect("M9Collect1", MissionType.Mission9);
 		CoroutineManager.Instance.DelayStart(2f, delegate
 		{
 			Window_Result.Fail(14);

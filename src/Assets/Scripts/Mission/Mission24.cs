@@ -270,7 +270,7 @@ public override void DoFail(string operationName)
 				}
 			});
 		});
-		GameDataManager.AddCollect("M22Collect1", 22);
+		GameDataManager.AddCollect("M22Collect1", MissionType.Mission22);
 		CoroutineManager.Instance.DelayStart(7f, delegate
 		{
 			Window_Result.Fail(25);
@@ -284,7 +284,7 @@ public override void DoFail(string operationName)
 		{
 			ManDash();
 		});
-		GameDataManager.AddCollect("M22Collect2", 22);
+		GameDataManager.AddCollect("M22Collect2", MissionType.Mission22);
 		CoroutineManager.Instance.DelayStart(7f, delegate
 		{
 			Window_Result.Fail(2);
@@ -299,7 +299,7 @@ public override void DoFail(string operationName)
 			PlaneExplosion[1].SetActive(true);
 			PlaneExplosion[2].SetActive(true);
 		});
-		GameDataManager.AddCollect("M22Collect3", 22);
+		GameDataManager.AddCollect("M22Collect3", MissionType.Mission22);
 		CoroutineManager.Instance.DelayStart(1.5f, delegate
 		{
 			Window_Result.Fail(37);
@@ -314,7 +314,7 @@ public override void DoFail(string operationName)
 			ManLead.SetActive(false);
 			ManDrawFire.SetActive(true);
 		});
-		GameDataManager.AddCollect("M22Collect4", 22);
+		GameDataManager.AddCollect("M22Collect4", MissionType.Mission22);
 		CoroutineManager.Instance.DelayStart(3f, delegate
 		{
 			Window_Result.Fail(38);
@@ -336,7 +336,7 @@ public override void DoFail(string operationName)
 				ManBeingHit.SetActive(true);
 			});
 		});
-		GameDataManager.AddCollect("M22Collect5", 22);
+		GameDataManager.AddCollect("M22Collect5", MissionType.Mission22);
 		CoroutineManager.Instance.DelayStart(3.5f, delegate
 		{
 			Window_Result.Fail(39);

@@ -115,7 +115,7 @@ namespace Takeout2
             Panel3.SetActive(true);
             Panel1.SetActive(false);
             ManJumpPanel3.rectTransform.DOScale(new Vector3(0.6f, 0.6f, 0.6f), 2f);
-            SoundManager.Instance.PlayEffect("effect_ManDrop");
+            SoundManager.Instance.PlayEffect(SoundName.effect_ManDrop);
             ManJumpPanel3.rectTransform.DOAnchorPos(new Vector2(0f, -300f), 2f).SetEase(Ease.InSine).
                 OnComplete(() =>
                 {
@@ -156,7 +156,7 @@ namespace Takeout2
                 ManTieLegRight.DOLocalRotate(new Vector3(0, 0, 40f), 0.3f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
                 ManTie.rectTransform.DOLocalRotate(new Vector3(0, 0, 10f), 1f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
 
-                GameDataManager.AddCollect("M3Collect1", 3);
+                GameDataManager.AddCollect("M3Collect1", MissionType.Mission3);
                 CoroutineManager.Instance.DelayStart(2.5f, () => { Window_Result.Fail(1); });
             }
             else if (operationName == "ManDashed")
@@ -165,7 +165,7 @@ namespace Takeout2
                 ManJump.SetActive(true);
                 ManJump.rectTransform.DOAnchorPos(new Vector2(0f, -900f), 1.5f).SetEase(Ease.InSine).OnComplete(() => { ManDash(); });
 
-                GameDataManager.AddCollect("M3Collect2", 3);
+                GameDataManager.AddCollect("M3Collect2", MissionType.Mission3);
                 CoroutineManager.Instance.DelayStart(7f, () => { Window_Result.Fail(2); });
             }
         }

@@ -92,7 +92,7 @@ namespace Takeout2
                          }
                      });
                  });
-                GameDataManager.AddCollect("M6Collect1", 6);
+                GameDataManager.AddCollect("M6Collect1", MissionType.Mission6);
                 CoroutineManager.Instance.DelayStart(2f, () => { Window_Result.Fail(10); });
             }
         }

@@ -249,7 +249,7 @@ namespace Takeout2
                         }
                     });
                 });
-                GameDataManager.AddCollect("M20Collect1", 20);
+                GameDataManager.AddCollect("M20Collect1", MissionType.Mission20);
 
                 CoroutineManager.Instance.DelayStart(2f, () =>
                 {
@@ -274,7 +274,7 @@ namespace Takeout2
                      });
                  });
 
-                GameDataManager.AddCollect("M20Collect2", 20);
+                GameDataManager.AddCollect("M20Collect2", MissionType.Mission20);
                 CoroutineManager.Instance.DelayStart(4.5f, () =>
                  {
                      Window_Result.Fail(33);
@@ -292,7 +292,7 @@ namespace Takeout2
                     ManShiverFire.SetActive(true);
                     SoundManager.Instance.PlayEffect(SoundName.effect_LoudShot);
                 });
-                GameDataManager.AddCollect("M20Collect3", 20);
+                GameDataManager.AddCollect("M20Collect3", MissionType.Mission20);
                 CoroutineManager.Instance.DelayStart(2f, () =>
                 {
                     Window_Result.Fail(34);

@@ -227,7 +227,7 @@ namespace Takeout2
                     CustomerAngry.SetActive(true);
                     SoundManager.Instance.PlayEffect(SoundName.effect_不吃);
                 });
-                GameDataManager.AddCollect("M13Collect1", 13);
+                GameDataManager.AddCollect("M13Collect1", MissionType.Mission13);
 
                 CoroutineManager.Instance.DelayStart(4f, () =>
                  {
@@ -246,7 +246,7 @@ namespace Takeout2
                     ManSurprised1.SetActive(true);
                     SoundManager.Instance.PlayEffect(SoundName.effect_ManSurprise);
                 });
-                GameDataManager.AddCollect("M13Collect2", 13);
+                GameDataManager.AddCollect("M13Collect2", MissionType.Mission13);
 
                 CoroutineManager.Instance.DelayStart(2.5f, () =>
                  {

@@ -207,7 +207,7 @@ namespace Takeout2
                 ManSmoke.SetActive(true);
                 SoundManager.Instance.PlayEffect(SoundName.effect_Smoke);
                 CoroutineManager.Instance.DelayStart(0.5f, () => { Boom.SetActive(true); SoundManager.Instance.PlayEffect(SoundName.effect_Explosion);});
-                GameDataManager.AddCollect("M26Collect1", 26);
+                GameDataManager.AddCollect("M26Collect1", MissionType.Mission26);
                 CoroutineManager.Instance.DelayStart(1, () => {
                     Window_Result.Fail(19);
                 });
@@ -224,7 +224,7 @@ namespace Takeout2
                     ManLookNews.SetActive(false);
                     ManWakeUp.SetActive(true);
                 });
-                GameDataManager.AddCollect("M26Collect2", 26);
+                GameDataManager.AddCollect("M26Collect2", MissionType.Mission26);
                 CoroutineManager.Instance.DelayStart(5, () => {
                     Window_Result.Fail(46);
                 });
@@ -235,7 +235,7 @@ namespace Takeout2
                 ManRob.SetActive(true);
                 BigMomDuel.SetActive(true);
                 SoundManager.Instance.PlayEffect(SoundName.effect_ManSurprise);
-                GameDataManager.AddCollect("M26Collect3", 26);
+                GameDataManager.AddCollect("M26Collect3", MissionType.Mission26);
                 CoroutineManager.Instance.DelayStart(2.5f, () => {
                     Window_Result.Fail(47);
                 });
@@ -257,7 +257,7 @@ namespace Takeout2
                     CoroutineManager.Instance.DelayStart(0.6f, () => { ScreenGun[2].SetActive(true); });
                     CoroutineManager.Instance.DelayStart(0.8f, () => { ScreenGun[3].SetActive(true); });
                 });     
-                GameDataManager.AddCollect("M26Collect4", 26);
+                GameDataManager.AddCollect("M26Collect4", MissionType.Mission26);
                 CoroutineManager.Instance.DelayStart(6, () => {
                     Window_Result.Fail(48);
                 }); 
@@ -269,7 +269,7 @@ namespace Takeout2
                 BigMomSeduce.SetActive(true);
                 BigMomKiss.DOAnchorPos(new Vector2(-65, 155), 1.5f).SetEase(Ease.Linear);
                 BigMomKiss.DOScale(new Vector3(1.3f, 1.3f, 1), 1.5f);
-                GameDataManager.AddCollect("M26Collect5", 26);
+                GameDataManager.AddCollect("M26Collect5", MissionType.Mission26);
                 CoroutineManager.Instance.DelayStart(3, () => {
                     Window_Result.Fail(49);
                 });

@@ -67,7 +67,7 @@ namespace Takeout2
                             ManFright.SetActive(true);
                             CoroutineManager.Instance.DelayStart(0.5f, () => {
                                 ManFright.SetActive(true);
-                                SoundManager.Instance.PlayEffect("effect_ManDrop");
+                                SoundManager.Instance.PlayEffect(SoundName.effect_ManDrop);
                                 ManFright.rectTransform.DOAnchorPos(new Vector2(35, -1200), 1).OnComplete(() => {
                                     MoveBg.DOShakePosition(1, new Vector2(50, 30), 10, 90).SetEase(Ease.Linear);
                                     ManFright.SetActive(false);
@@ -77,7 +77,7 @@ namespace Takeout2
                         });
                     });
                 });
-                GameDataManager.AddCollect("M2Collect1", 2);
+                GameDataManager.AddCollect("M2Collect1", MissionType.Mission2);
                 CoroutineManager.Instance.DelayStart(8.5f, () => {
                     Window_Result.Fail(0);
                 });

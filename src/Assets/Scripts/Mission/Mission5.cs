@@ -69,7 +69,7 @@ namespace Takeout2
 					Man.SetActive(false);
 					ManDrownedRat.SetActive(true);
 				});
-				GameDataManager.AddCollect("M11Collect1", 11);
+				GameDataManager.AddCollect("M11Collect1", MissionType.Mission11);
 				CoroutineManager.Instance.DelayStart(3.5f, delegate
 				{
 					Window_Result.Fail(16);
@@ -109,7 +109,7 @@ namespace Takeout2
 					ManCutHair.SetActive(false);
 					ManDrownedRat.SetActive(true);
 				});
-				GameDataManager.AddCollect("M11Collect2", 11);
+				GameDataManager.AddCollect("M11Collect2", MissionType.Mission11);
 				CoroutineManager.Instance.DelayStart(3.5f, delegate
 				{
 					Window_Result.Fail(17);
@@ -143,7 +143,7 @@ namespace Takeout2
 						});
 					});
 				});
-				GameDataManager.AddCollect("M11Collect3", 11);
+				GameDataManager.AddCollect("M11Collect3", MissionType.Mission11);
 				CoroutineManager.Instance.DelayStart(9f, delegate
 				{
 					Window_Result.Fail(18);

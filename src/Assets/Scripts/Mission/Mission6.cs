@@ -188,7 +188,7 @@ namespace Takeout2
                     Man.gameObject.SetActive(false);
                     ManBeat.SetActive(true);
                 });
-                GameDataManager.AddCollect("M16Collect1",16);
+                GameDataManager.AddCollect("M16Collect1", MissionType.Mission16);
                 CoroutineManager.Instance.DelayStart(1.5f, () =>
                 {
                     Window_Result.Fail(9);
@@ -205,7 +205,7 @@ namespace Takeout2
                     SoundManager.Instance.PlayEffect(SoundName.effect_ManSurprise);
                     MoveBg.DOShakePosition(1,new Vector2(50,30),10).SetEase(Ease.Linear);
                 });
-                GameDataManager.AddCollect("M16Collect2",16);
+                GameDataManager.AddCollect("M16Collect2", MissionType.Mission16);
                 CoroutineManager.Instance.DelayStart(2.5f, () =>
                 {
                     Window_Result.Fail(26);
@@ -266,7 +266,7 @@ namespace Takeout2
                         ManBeat.SetActive(true);
                     });
                 });
-                GameDataManager.AddCollect("M16Collect3",16);
+                GameDataManager.AddCollect("M16Collect3", MissionType.Mission16);
                 CoroutineManager.Instance.DelayStart(3f, () =>
                 {
                     Window_Result.Fail(9);

@@ -277,7 +277,7 @@ namespace Takeout2
                     ManLantern.SetActive(false);
                     ManBeat.SetActive(true);
                 });
-                GameDataManager.AddCollect("M19Collect1", 19);
+                GameDataManager.AddCollect("M19Collect1", MissionType.Mission19);
                 CoroutineManager.Instance.DelayStart(1.5f, delegate
                 {
                     Window_Result.Fail(9);
@@ -326,7 +326,7 @@ namespace Takeout2
                         MoveBg.DOShakePosition(1f, new Vector2(50, 30), 10, 90, false, true).SetEase(Ease.Linear);
                     });
                 }
-                GameDataManager.AddCollect("M19Collect2", 19);
+                GameDataManager.AddCollect("M19Collect2", MissionType.Mission19);
                 CoroutineManager.Instance.DelayStart(2f, delegate
                 {
                     Window_Result.Fail(26);

@@ -532,7 +532,7 @@ namespace Takeout2
                         BillboardGround.SetActive(true);
                         RiceAsh.SetActive(true);
                     });
-                        GameDataManager.AddCollect("M17Collect1", 17);
+                        GameDataManager.AddCollect("M17Collect1", MissionType.Mission17);
                 CoroutineManager.Instance.DelayStart(4.5f, () =>
                 {
                     Window_Result.Fail(27);
@@ -549,7 +549,7 @@ namespace Takeout2
                      BG2.SetActive(true);
                      SoundManager.Instance.PlayEffect(SoundName.effect_不吃);
                  });
-                GameDataManager.AddCollect("M17Collect2", 17);
+                GameDataManager.AddCollect("M17Collect2", MissionType.Mission17);
                 CoroutineManager.Instance.DelayStart(5, () =>
                 {
                     Window_Result.Fail(20);
@@ -561,7 +561,7 @@ namespace Takeout2
                 WJZRefused.SetActive(true);
                 WJZ.InVisiable();
                 SoundManager.Instance.PlayEffect(SoundName.effect_不吃);
-                GameDataManager.AddCollect("M17Collect2", 17);
+                GameDataManager.AddCollect("M17Collect2", MissionType.Mission17);
                 CoroutineManager.Instance.DelayStart(2, () =>
                 {
                     Window_Result.Fail(20);
@@ -579,7 +579,7 @@ namespace Takeout2
                     ManSurprised1.SetActive(true);
                     SoundManager.Instance.PlayEffect(SoundName.effect_ManSurprise);
                 });
-                GameDataManager.AddCollect("M17Collect3", 17);
+                GameDataManager.AddCollect("M17Collect3", MissionType.Mission17);
                 CoroutineManager.Instance.DelayStart(2.5f, () =>
                 {
                     Window_Result.Fail(21);
@@ -599,7 +599,7 @@ namespace Takeout2
                         SoundManager.Instance.PlayEffect(SoundName.effect_ManCry);
                     });
                 });
-                GameDataManager.AddCollect("M17Collect4", 17);
+                GameDataManager.AddCollect("M17Collect4", MissionType.Mission17);
                 CoroutineManager.Instance.DelayStart(3, () =>
                   {
                       Window_Result.Fail(28);

@@ -269,7 +269,7 @@ namespace Takeout2
                 ManTieLegLeft.DOLocalRotate(new Vector3(0,0,80),0.3f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
                 ManTieLegRight.DOLocalRotate(new Vector3(0,0,40),0.3f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
                 ManTie.rectTransform.DOLocalRotate(new Vector3(0,0,10),1).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
-                GameDataManager.AddCollect("M15Collect1", 15);
+                GameDataManager.AddCollect("M15Collect1", MissionType.Mission15);
                 CoroutineManager.Instance.DelayStart(2.5f, () => {
                     Window_Result.Fail(1);
                 });
@@ -300,7 +300,7 @@ namespace Takeout2
                         }) ;
                     });
                 });
-                GameDataManager.AddCollect("M15Collect2", 15);
+                GameDataManager.AddCollect("M15Collect2", MissionType.Mission15);
                 CoroutineManager.Instance.DelayStart(7f, () => {
                     Window_Result.Fail(24);
                 });
@@ -326,7 +326,7 @@ namespace Takeout2
                        
                     });
                 });
-                GameDataManager.AddCollect("M15Collect3", 15);
+                GameDataManager.AddCollect("M15Collect3", MissionType.Mission15);
                 CoroutineManager.Instance.DelayStart(7f, () => {
                     Window_Result.Fail(25);
                 });
@@ -338,7 +338,7 @@ namespace Takeout2
                 ManJump.rectTransform.DOAnchorPos(new Vector2(0,-900),1.5f).SetEase(Ease.InSine).OnComplete(()=> {
                     ManDash();
                 });
-                GameDataManager.AddCollect("M15Collect4", 15);
+                GameDataManager.AddCollect("M15Collect4", MissionType.Mission15);
                 CoroutineManager.Instance.DelayStart(7f, () => {
                     Window_Result.Fail(2);
                 });

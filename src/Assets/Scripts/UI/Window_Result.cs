@@ -21,7 +21,7 @@ namespace Takeout2
             MissionBase mission = MissionManager.Instance.m_MissionNow;
             if (mission != null && GameDataManager.Mission <= (int)mission.m_MissionName)
             {
-                GameDataManager.Mission = Mathf.Min((int)mission.m_MissionName + 1, 29);
+                GameDataManager.Mission = Mathf.Min((int)mission.m_MissionName + 1, (int)MissionName.Mission22);
             }
             ShowResult(LanguageManager.Instance.GetText("UI_ResultSucc"));
             Debug.Log("Result: Succ " + NowMissionName());

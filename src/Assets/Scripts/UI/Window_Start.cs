@@ -249,7 +249,7 @@ namespace Takeout2
                     m_MissionBigSign[i].rectTransform.DOScale(new Vector2(1f, 1f), 0.3f);
                 }
             }
-            if (Missionindex != 0)
+            if (Missionindex != (int)MissionName.Mission1)
             {
                 m_MissionCollectInfo.SetActive(true);
             }
@@ -261,7 +261,7 @@ namespace Takeout2
             {
                 CollectTrophy[i].SetActive(false);
             }
-            if (Missionindex != 29)
+            if (Missionindex != (int)MissionName.Mission22)
             {
                 CollectTrophy[0].SetActive(true);
             }
@@ -294,7 +294,7 @@ namespace Takeout2
         {
             SoundManager.Instance.PlayEffect(SoundName.effect_button);
 
-            if (m_NowSelect == 29)
+            if (m_NowSelect == (int)MissionName.Mission22)
             {
                 if (GameDataManager.GetSetttingData("GetYellowGem", false)
                     && GameDataManager.GetSetttingData("GetRedGem", false)
@@ -741,7 +741,7 @@ namespace Takeout2
 
         public void Btn_UnLockMission()
         {
-            GameDataManager.Mission = 29;
+            GameDataManager.Mission = (int)MissionName.Mission22;
             if (!GameDataManager.GetSetttingData("PassAllLevel", false))
             {
                 GameDataManager.SaveSetting("PassAllLevel", "1");
