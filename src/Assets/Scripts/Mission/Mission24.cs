@@ -71,13 +71,13 @@ public void Btn_Man()
 	{
 		Bag.UseItem(remove: true);
 		IsBD = true;
-		IsWearBD();
+		RefreshBD();
 	}
 	else if (Bag.IsSelect("M9Contributes"))
 	{
 		Bag.UseItem(remove: true);
 		IsContributes = true;
-		IsWearContributes();
+		RefreshContributes();
 	}
 	else if (Bag.IsSelect("M9Hummer"))
 	{
@@ -188,7 +188,7 @@ public void Btn_Thor()
 	}
 }
 
-private void IsWearContributes()
+private void RefreshContributes()
 {
 	if (IsContributes)
 	{
@@ -206,7 +206,7 @@ private void IsWearContributes()
 	}
 }
 
-private void IsWearBD()
+private void RefreshBD()
 {
 	if (IsBD)
 	{

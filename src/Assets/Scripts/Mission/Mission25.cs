@@ -83,7 +83,7 @@ namespace Takeout2
             {
                 Bag.UseItem(true);
                 IsContributes = true;
-                IsWearContributes();
+                RefreshContributes();
                 GameDataManager.SetOperation("SetM9Contributes");
             }
             else
@@ -92,7 +92,7 @@ namespace Takeout2
                 Chat.DOFade(1f, 1f).SetLoops(2, LoopType.Yoyo);
             }
         }
-        void IsWearContributes()
+        void RefreshContributes()
         {
             if (IsContributes == true)
             {

@@ -25,7 +25,7 @@ namespace Takeout2
 
         Sequence m_Tweener;
         Window_Bag Bag;
-        int Number;
+        int KebabNumber;
         int PickMeat;
         int PickNumber;
         int OpNumber;
@@ -127,33 +127,33 @@ namespace Takeout2
                 SoundManager.Instance.PlayEffect(SoundName.effect_SuckItem);
                 UIRoot.Instance.m_LoadingBg.raycastTarget = true;
                 Bag.UseItem();
-                KebabFly[Number].SetActive(true);
-                KebabFly[Number].rectTransform.DOLocalRotate(new Vector3(0, 0, -15), 0.1f).SetLoops(-1, LoopType.Incremental);
-                KebabFly[Number].rectTransform.DOScale(new Vector3(0.5f, 0.5f, 1), 1.5f);
-                KebabFly[Number].rectTransform.DOAnchorPos(new Vector3(10, 310, 1), 1.5f).OnComplete(() =>
+                KebabFly[KebabNumber].SetActive(true);
+                KebabFly[KebabNumber].rectTransform.DOLocalRotate(new Vector3(0, 0, -15), 0.1f).SetLoops(-1, LoopType.Incremental);
+                KebabFly[KebabNumber].rectTransform.DOScale(new Vector3(0.5f, 0.5f, 1), 1.5f);
+                KebabFly[KebabNumber].rectTransform.DOAnchorPos(new Vector3(10, 310, 1), 1.5f).OnComplete(() =>
                 {
-                    KebabFly[Number].SetActive(false);
-                    KebabDrop[Number].SetActive(true);
-                    switch (Number)
+                    KebabFly[KebabNumber].SetActive(false);
+                    KebabDrop[KebabNumber].SetActive(true);
+                    switch (KebabNumber)
                     {
                         case 0:
-                            KebabDrop[Number].rectTransform.DOAnchorPos(new Vector3(-50, -265, 1), 1);
+                            KebabDrop[KebabNumber].rectTransform.DOAnchorPos(new Vector3(-50, -265, 1), 1);
                             break;
                         case 1:
-                            KebabDrop[Number].rectTransform.DOAnchorPos(new Vector3(0, -265, 1), 1);
+                            KebabDrop[KebabNumber].rectTransform.DOAnchorPos(new Vector3(0, -265, 1), 1);
                             break;
                         case 2:
-                            KebabDrop[Number].rectTransform.DOAnchorPos(new Vector3(50, -265, 1), 1);
+                            KebabDrop[KebabNumber].rectTransform.DOAnchorPos(new Vector3(50, -265, 1), 1);
                             break;
                         case 3:
-                            KebabDrop[Number].rectTransform.DOAnchorPos(new Vector3(100, -265, 1), 1);
+                            KebabDrop[KebabNumber].rectTransform.DOAnchorPos(new Vector3(100, -265, 1), 1);
                             break;
                     }
-                    KebabDrop[Number].rectTransform.DOLocalRotate(new Vector3(0, 0, -110), 1, RotateMode.FastBeyond360);
-                    KebabDrop[Number].rectTransform.DOScale(new Vector3(1.2f, 1.2f, 1), 1).OnComplete(() =>
+                    KebabDrop[KebabNumber].rectTransform.DOLocalRotate(new Vector3(0, 0, -110), 1, RotateMode.FastBeyond360);
+                    KebabDrop[KebabNumber].rectTransform.DOScale(new Vector3(1.2f, 1.2f, 1), 1).OnComplete(() =>
                     {
-                        Number++;
-                        if (Number > 1)
+                        KebabNumber++;
+                        if (KebabNumber > 1)
                             DoFail("CookedMeatRunOut");
                         else
                         {

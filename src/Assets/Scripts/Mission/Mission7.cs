@@ -81,7 +81,7 @@ namespace Takeout2
                 IsMove = true;
                 FireFlies.DOAnchorPos(new Vector2(-245, 32), 0.5f, false).SetEase(Ease.Linear).OnComplete(delegate
                 {
-                    IsSleep(Index);
+                    FireFliesArrive(Index);
                 });
             }
             else if (Index == 1 && !GameDataManager.GetOperation("M7LanternLight"))
@@ -89,7 +89,7 @@ namespace Takeout2
                 IsMove = true;
                 FireFlies.DOAnchorPos(new Vector2(53, 33), 0.5f, false).SetEase(Ease.Linear).OnComplete(delegate
                 {
-                    IsSleep(Index);
+                    FireFliesArrive(Index);
                 });
             }
             else if (Index == 2 && !GameDataManager.GetOperation("M7LanternLight"))
@@ -97,7 +97,7 @@ namespace Takeout2
                 IsMove = true;
                 FireFlies.DOAnchorPos(new Vector2(254, 105), 0.5f, false).SetEase(Ease.Linear).OnComplete(delegate
                 {
-                    IsSleep(Index);
+                    FireFliesArrive(Index);
                 });
             }
             else if (Index == 3)
@@ -133,7 +133,7 @@ namespace Takeout2
                         IsMove = true;
                         FireFlies.DOAnchorPos(new Vector2(-15, -100), 0.5f, false).SetEase(Ease.Linear).OnComplete(delegate
                         {
-                            IsSleep(3);
+                            FireFliesArrive(3);
                         });
                     }
                 }
@@ -144,7 +144,7 @@ namespace Takeout2
                 GameDataManager.SetOperation("M7LanternLight");
                 FireFlies.DOAnchorPos(HandsLantern.anchoredPosition, 0.5f, false).SetEase(Ease.Linear).OnComplete(delegate
                 {
-                    IsSleep(Index);
+                    FireFliesArrive(Index);
                     FireFlies.SetParent(ManLantern.GetComponent<RectTransform>());
                     FogImage[0].Hide();
                     FogImage[1].Hide();
@@ -152,7 +152,7 @@ namespace Takeout2
             }
         }
 
-        void IsSleep(int index)
+        void FireFliesArrive(int index)
         {
             IsMove = false;
             if (index == 3)
@@ -242,7 +242,7 @@ namespace Takeout2
 
                 FireFlies.DOAnchorPos(new Vector2(-15, -100), 0.5f, false).SetEase(Ease.Linear).OnComplete(delegate
                 {
-                    IsSleep(3);
+                    FireFliesArrive(3);
                     UIRoot.Instance.m_LoadingBg.raycastTarget = false;
                 });
             }

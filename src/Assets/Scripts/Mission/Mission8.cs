@@ -91,9 +91,9 @@ namespace Takeout2
         private Image AnimImage;
         private bool IsLid;
         private int TrueNumber;
-        private int Number;
-        private int True;
-        private int x;
+        private int CookNumber;
+        private int CookTrueNumber;
+        private int DanceIndex;
 
 
         #endregion 任务特有参数
@@ -355,7 +355,7 @@ namespace Takeout2
         {
             SoundManager.Instance.PlayEffect(SoundName.effect_SmallExplosion);
             IsCook = true;
-            switch (m_Click[Number])
+            switch (m_Click[CookNumber])
             {
                 case 0:
                     CookImage = CookRice[0];
@@ -379,17 +379,17 @@ namespace Takeout2
             CookImage.SetActive(false);
             PopRice.SetActive(true);
             IsCook = false;
-            Number++;
+            CookNumber++;
             if (m_Click.Count == 6)
             {
                 for (int i = 0; i < 6; i++)
                 {
                     if (m_Click[i] == m_Random[i])
                     {
-                        True++;
+                        CookTrueNumber++;
                     }
                 }
-                if (True == 6)
+                if (CookTrueNumber == 6)
                 {
                     PopRiceLight.SetActive(true);
                     GameDataManager.SetOperation("RiceCooked");
@@ -423,7 +423,7 @@ namespace Takeout2
         void Begin()
         {
             AnimImage = WJZ;
-            switch (m_Random[x])
+            switch (m_Random[DanceIndex])
             {
                 case 0:
                     AnimSprites = WJZUp;
@@ -441,14 +441,14 @@ namespace Takeout2
                     AnimSprites = WJZRight;
                     break;
             }
-            x++;
+            DanceIndex++;
         }
 
         void End()
         {
             IsRun = false;
             AnimSprites = null;
-            x = 0;
+            DanceIndex = 0;
             WJZChat.Hide();
             WJZNeed.Hide();
         }
@@ -491,8 +491,8 @@ namespace Takeout2
                     PopRice.SetActive(true);
                     CookRice[3].SetActive(false);
                     m_Click.Clear();
-                    Number = 0;
-                    True = 0;
+                    CookNumber = 0;
+                    CookTrueNumber = 0;
                     TrueNumber = 0;
                     PopSingleSpoon.DOLocalRotate(new Vector3(0, 0, 0), 1).SetEase(Ease.Linear).OnComplete(() =>
                     {

@@ -54,7 +54,7 @@ namespace Takeout2
                 UIRoot.Instance.m_LoadingBg.raycastTarget = false;
             });
 
-            IsWearHelmet();
+            RefreshHelmet();
         }
 
         public void Btn_SafetyClasp()
@@ -112,18 +112,18 @@ namespace Takeout2
             {
                 Bag.UseItem(true);
                 IsBD = true;
-                IsWearBD();
+                RefreshBD();
                 GameDataManager.SetOperation("SetM9BambooDragonfly");
             }
             else if (Bag.IsSelect("M9Contributes"))
             {
                 Bag.UseItem(true);
                 IsContributes = true;
-                IsWearContributes();
+                RefreshContributes();
             }
             else {
                 IsHelmet = false;
-                IsWearHelmet();
+                RefreshHelmet();
                 GameDataManager.SetOperation("HelmetFalse");
             }
         }
@@ -170,14 +170,14 @@ namespace Takeout2
             {
                 Bag.UseItem(true);
                 IsBD = true;
-                IsWearBD();
+                RefreshBD();
                 GameDataManager.SetOperation("SetM9BambooDragonfly");
             }
             else if (Bag.IsSelect("M9Contributes"))
             {
                 Bag.UseItem(true);
                 IsContributes = true;
-                IsWearContributes();
+                RefreshContributes();
             }
             else
             {
@@ -186,7 +186,7 @@ namespace Takeout2
             }
         }
 
-        void IsWearHelmet() {
+        void RefreshHelmet() {
             if (IsHelmet)
             {
                 for (int i = 0; i < HelmetImages.Length; i++)
@@ -202,7 +202,7 @@ namespace Takeout2
             }
         }
 
-        void IsWearBD()
+        void RefreshBD()
         {
             if (IsBD)
             {
@@ -220,7 +220,7 @@ namespace Takeout2
             }
         }
 
-        void IsWearContributes()
+        void RefreshContributes()
         {
             if (IsContributes)
             {
