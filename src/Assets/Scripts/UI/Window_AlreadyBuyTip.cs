@@ -471,17 +471,7 @@ namespace Takeout2
 
 		private bool IsCanBuy(string ID)
 		{
-			string[] operationNames = TipManager.Instance.GetTipInfoByID(ID).Condition.Split(',');
-			bool notDone = false;
-			for (int i = 0; i < operationNames.Length; i++)
-			{
-				if (!GameDataManager.GetOperation(operationNames[i]))
-				{
-					notDone = true;
-					break;
-				}
-			}
-			return notDone;
+			return !IsCheckOk(ID);
 		}
 
 		private void SaveTipData(string ID)
